@@ -88,6 +88,10 @@ namespace Robot
             if (curframe < 0)
                 curframe = 0;
         }
+        public void Draw(GameTime time, SpriteBatch spritebatch, Vector2 pos)
+        {
+            Draw(time, spritebatch, pos, Color.White);
+        }
         public void Draw(GameTime time, SpriteBatch spritebatch, Vector2 pos, Color col)
         {
             if (animate)
@@ -95,9 +99,9 @@ namespace Robot
                 // Advances at most one frame per call, so a delay shorter than the draw interval
                 // cannot skip frames. Real time is used, so the animation keeps running while game
                 // time is paused.
-                if (lasttime + delay <= time.TotalRealTime.TotalMilliseconds)
+                if (lasttime + delay <= time.TotalGameTime.TotalMilliseconds)
                 {
-                    lasttime = time.TotalRealTime.TotalMilliseconds;
+                    lasttime = time.TotalGameTime.TotalMilliseconds;
                     curframe++;
                     if(curframe >= numberofframes)
                         curframe = 0;
@@ -112,9 +116,9 @@ namespace Robot
         {
             if (animate)
             {
-                if (lasttime + delay <= time.TotalRealTime.TotalMilliseconds)
+                if (lasttime + delay <= time.TotalGameTime.TotalMilliseconds)
                 {
-                    lasttime = time.TotalRealTime.TotalMilliseconds;
+                    lasttime = time.TotalGameTime.TotalMilliseconds;
                     curframe++;
                     if (curframe >= numberofframes)
                         curframe = 0;

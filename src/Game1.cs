@@ -441,7 +441,7 @@ namespace Robot
                 {
                     // The profile check waits until a second of real time has passed, because no
                     // gamer may be signed in right at startup.
-                    if (gameTime.TotalRealTime.TotalMilliseconds > 1000) CheckPlayerProfile();
+                    if (gameTime.TotalGameTime.TotalMilliseconds > 1000) CheckPlayerProfile();
                     // Input is not read while the system Guide is open, so the previous state
                     // stays in place and nothing leaks through the overlay.
                     if (!Guide.IsVisible)
@@ -836,11 +836,11 @@ namespace Robot
         {
             // Score falls by 1 every 100 ms of real time (10 per second) in solo and co-op, so a
             // 5500 start lasts about 9 minutes and 10 seconds.
-            if (intevel.TotalMilliseconds + 100 < gametime.TotalRealTime.TotalMilliseconds)
+            if (intevel.TotalMilliseconds + 100 < gametime.TotalGameTime.TotalMilliseconds)
             {
                 if (NumberOfPlayers == 1||CoOpMode)
                 Player1.score--;
-                intevel = gametime.TotalRealTime;
+                intevel = gametime.TotalGameTime;
             }
         }
         public void SetScore(ref GameTime gameTime)
@@ -854,7 +854,7 @@ namespace Robot
                 else if (Diff == 2) Player1.score = 6000;
                 else if (Diff == 3) Player1.score = 7000;
             }
-            intevel = gameTime.TotalRealTime;
+            intevel = gameTime.TotalGameTime;
         }
         public void LevelEditorUpdate(ref GameTime gameTime)
         {
@@ -1779,13 +1779,13 @@ namespace Robot
                     }
                     else
                     {
-                        spriteBatch.Draw(Menus.TextBack, new Rectangle(270, 80, 740, 150), new Color(255, 255, 255, (byte)tutorialfadeout));
+                        spriteBatch.Draw(Menus.TextBack, new Rectangle(270, 80, 740, 150), new Color(255, 255, 255, (int)(byte)tutorialfadeout));
                         if (tutorialfadeout >= 255) spriteBatch.Draw(tutorialgui, new Vector2(610, 180), Color.White);
                         if (tutorialfadeout > 50)
                         {
                             for (int i = 0; i < 3; i++)
                             {
-                                if (Tutorials[i, tutorial] != null) spriteBatch.DrawString(FontPack.DebugFont, Tutorials[i, tutorial], new Vector2(330, 000 + 100 + 20 * i), new Color(255, 255, 255, (byte)tutorialfadeout));
+                                if (Tutorials[i, tutorial] != null) spriteBatch.DrawString(FontPack.DebugFont, Tutorials[i, tutorial], new Vector2(330, 000 + 100 + 20 * i), new Color(255, 255, 255, (int)(byte)tutorialfadeout));
 
                             }
                         }
@@ -1839,11 +1839,11 @@ namespace Robot
             // The fade counter runs up to 512 but is clamped to 255 for use as alpha.
             if (leveleditorfade > 255) temp = 255;
             else temp = (byte)leveleditorfade;
-            spriteBatch.Draw(Menus.TextBack, new Rectangle(0, 0, 350, 105), new Color(255, 255, 255, temp));
-            spriteBatch.Draw(thumbstick, new Rectangle(280, TileSize, TileSize, TileSize), new Color(255, 255, 255, temp));
-            spriteBatch.DrawString(FontPack.DebugFontLarge, "Tile: ", new Vector2(002 + 120, 002 + 55), new Color(0, 0, 0, temp));
-            spriteBatch.DrawString(FontPack.DebugFontLarge, "Tile: ", new Vector2(000 + 120, 000 + 55), new Color(255, 255, 255, temp));
-            TileIcons[CurrentTile].Draw(gameTime, spriteBatch, new Vector2(200, 50), new Color(255, 255, 255, temp));
+            spriteBatch.Draw(Menus.TextBack, new Rectangle(0, 0, 350, 105), new Color(255, 255, 255, (int)temp));
+            spriteBatch.Draw(thumbstick, new Rectangle(280, TileSize, TileSize, TileSize), new Color(255, 255, 255, (int)temp));
+            spriteBatch.DrawString(FontPack.DebugFontLarge, "Tile: ", new Vector2(002 + 120, 002 + 55), new Color(0, 0, 0, (int)temp));
+            spriteBatch.DrawString(FontPack.DebugFontLarge, "Tile: ", new Vector2(000 + 120, 000 + 55), new Color(255, 255, 255, (int)temp));
+            TileIcons[CurrentTile].Draw(gameTime, spriteBatch, new Vector2(200, 50), new Color(255, 255, 255, (int)temp));
 
         }
         public void Drawleveleditor(ref GameTime gameTime)

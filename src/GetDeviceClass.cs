@@ -38,7 +38,7 @@ namespace Robot
                 {
                     if ((firsttry == false))
                     {
-                        devicetime = time.TotalRealTime;
+                        devicetime = time.TotalGameTime;
                         firsttry = true;
                     }
 
@@ -54,7 +54,7 @@ namespace Robot
                         // Waits 100 ms of real time after the request before opening the picker.
                         // If the Guide is already showing, the timer restarts so the full wait
                         // applies again once it closes.
-                        if ((((devicetime.TotalMilliseconds + 100) < time.TotalRealTime.TotalMilliseconds)))
+                        if ((((devicetime.TotalMilliseconds + 100) < time.TotalGameTime.TotalMilliseconds)))
                         {
                             if (Microsoft.Xna.Framework.GamerServices.Guide.IsVisible)
                                 firsttry = false;
@@ -106,7 +106,7 @@ namespace Robot
         public void Draw(ref Microsoft.Xna.Framework.Graphics.SpriteBatch sb)
         {
             if ((GotDevice == 1))
-                sb.Draw(DeviceFlag, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+                sb.Draw(DeviceFlag, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
         }
     }
 }

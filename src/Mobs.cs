@@ -133,7 +133,7 @@ namespace Robot
                                     if (play)
                                         sound.Play(0.5f * game.SoundEngin.EffectLevel/10f);
                                     isdrilling = true;
-                                    drillingtime = time.TotalRealTime;
+                                    drillingtime = time.TotalGameTime;
                                     tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = true;
                                     break;
                                 }
@@ -150,7 +150,7 @@ namespace Robot
                             if (play)
                                 sound.Play(0.5f* game.SoundEngin.EffectLevel / 10);
                             isdrilling = true;
-                            drillingtime = time.TotalRealTime;
+                            drillingtime = time.TotalGameTime;
                             tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = true;
                         }
                     }
@@ -172,7 +172,7 @@ namespace Robot
                                     if (play)
                                         sound.Play(0.5f* game.SoundEngin.EffectLevel / 10);
                                     isdrilling = true;
-                                    drillingtime = time.TotalRealTime;
+                                    drillingtime = time.TotalGameTime;
                                     tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = true;
                                     break;
                                 }
@@ -189,7 +189,7 @@ namespace Robot
                             if (play)
                                 sound.Play(0.5f * game.SoundEngin.EffectLevel / 10);
                             isdrilling = true;
-                            drillingtime = time.TotalRealTime;
+                            drillingtime = time.TotalGameTime;
                             tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = true;
                         }
                     }
@@ -921,7 +921,7 @@ namespace Robot
             {
                 // Drilling finishes only after at least 1000 ms of real time since it started.
                 // Until then the target tile still exists and the robot keeps drilling.
-                if (drillingtime.TotalMilliseconds  + 1000 < time.TotalRealTime.TotalMilliseconds)
+                if (drillingtime.TotalMilliseconds  + 1000 < time.TotalGameTime.TotalMilliseconds)
                 {
                     if (dir == true)
                     {

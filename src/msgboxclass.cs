@@ -51,9 +51,9 @@ namespace Robot
         {
             // An empty current message forces a refresh at once, so a message queued while idle
             // shows on the next frame instead of waiting out the 4000 ms.
-            if (timer + 4000.0f < time.TotalRealTime.TotalMilliseconds || CurMsg.msg==null)
+            if (timer + 4000.0f < time.TotalGameTime.TotalMilliseconds || CurMsg.msg==null)
             {
-                timer = time.TotalRealTime.TotalMilliseconds;
+                timer = time.TotalGameTime.TotalMilliseconds;
                 if (msg.Count > 0) CurMsg = msg.Dequeue();
                 else CurMsg.msg = null;
                 stopblank = false;
