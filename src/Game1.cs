@@ -678,7 +678,7 @@ namespace Robot
                         // Versus lead win: a box that has settled on the ground, alive and not
                         // breaking, and sits more than 450 units below the rival box wins the
                         // round.
-                        if (Player1.Egg.ground[0] && Player1.Egg.alive && !Player1.Egg.sprite.animate)
+                        if (Player1.Egg.ground[1] && Player1.Egg.alive && !Player1.Egg.sprite.animate)
                         {
                             if (Player1.Egg.pos.Y > Player2.Egg.pos.Y + 450)
                             {
@@ -689,7 +689,7 @@ namespace Robot
                         }
                         // The alive and animate checks here look at Player1's box while the height
                         // check uses Player2's box.
-                        if (Player2.Egg.ground[0] && Player1.Egg.alive && !Player1.Egg.sprite.animate)
+                        if (Player2.Egg.ground[1] && Player1.Egg.alive && !Player1.Egg.sprite.animate)
                         {
                             if (Player2.Egg.pos.Y > Player1.Egg.pos.Y + 450)
                             {
@@ -803,7 +803,7 @@ namespace Robot
                 updatescore(ref gameTime);
                 // Reaching the exit needs the box at or below EndLoc, resting on the ground, not
                 // in its break animation, and alive.
-                if((int)Player1.Egg.pos.Y >= EndLoc && Player1.Egg.ground[0] && !Player1.Egg.sprite.animate && Player1.Egg.alive)
+                if((int)Player1.Egg.pos.Y >= EndLoc && Player1.Egg.ground[1] && !Player1.Egg.sprite.animate && Player1.Egg.alive)
                 {
                     LevelCompleate = true;
                     Player1Won = true;
@@ -814,7 +814,7 @@ namespace Robot
                 {
                     if (NumberOfPlayers == 2)
                     {
-                        if ((int)Player2.Egg.pos.Y >= EndLoc && Player2.Egg.ground[0] && !Player2.Egg.sprite.animate && Player2.Egg.alive)
+                        if ((int)Player2.Egg.pos.Y >= EndLoc && Player2.Egg.ground[1] && !Player2.Egg.sprite.animate && Player2.Egg.alive)
                         {
                             LevelCompleate = true;
                             optselected = 0;

@@ -111,10 +111,10 @@ namespace Robot
                     path = Path.Combine(container.Path, file);
                 }
                 else
-                    path = Path.Combine(StorageContainer.TitleLocation, file);
+                    path = Path.Combine(StorageContainer.TitleLocation, file.Replace('\\', Path.DirectorySeparatorChar));
                 // A missing level file falls back to the blank level shipped with the title.
                 if (!File.Exists(path))
-                    path = Path.Combine(StorageContainer.TitleLocation, "Content\\levels\\blanklevel.xml");
+                    path = Path.Combine(StorageContainer.TitleLocation, "Content", "levels", "blanklevel.xml");
                 
                 FileStream fs = File.Open(path, FileMode.Open, FileAccess.Read);
                 try

@@ -403,7 +403,7 @@ namespace Robot
 
                             if (parent.NumberOfPlayers == 1)
                             {
-                                if (Guide.IsTrialMode == true && CurrentLevelSelected >= 4)
+                                if (Guide.IsTrialMode == false || CurrentLevelSelected < 4)
                                 {
                                     // Unlock cost per level step. It is 3000 up to level 10, 4000
                                     // for 11..20, 4500 for 21..25 and 5000 above that. A level

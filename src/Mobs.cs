@@ -274,7 +274,7 @@ namespace Robot
             }
 
             //cheacks if the sprit
-            if ((new Rectangle((int)pos.X, (int)(pos.Y + vel.Y), spriterect.Width, spriterect.Height).Intersects(rect)) | (new Rectangle((int)(pos.X + vel.X), (int)pos.Y, spriterect.Width, spriterect.Height).Intersects(rect)))
+            if ((new Rectangle((int)pos.X, (int)(pos.Y + vel.Y), spriterect.Width, spriterect.Height).Intersects(rect)) && !(new Rectangle((int)(pos.X + vel.X), (int)pos.Y, spriterect.Width, spriterect.Height).Intersects(rect)))
             {
                 if (vel.Y < 0) // if moving up
                 {
@@ -468,7 +468,7 @@ namespace Robot
                                 if (vel.Y < 0) vel.Y = 0;
                     }
                     //cheacks if the sprit
-                    if ((new Rectangle((int)pos.X, (int)(pos.Y + vel.Y), spriterect.Width, spriterect.Height).Intersects(rect)) | (new Rectangle((int)(pos.X + vel.X), (int)pos.Y, spriterect.Width, spriterect.Height).Intersects(rect)))
+                    if ((new Rectangle((int)pos.X, (int)(pos.Y + vel.Y), spriterect.Width, spriterect.Height).Intersects(rect)) && !(new Rectangle((int)(pos.X + vel.X), (int)pos.Y, spriterect.Width, spriterect.Height).Intersects(rect)))
                     {
                         if (vel.Y < 0) // if moving up
                         {
@@ -1043,9 +1043,7 @@ namespace Robot
                 GamePad.SetVibration(pi, 0, 0);
 
             AttempMoveAmount = 0;
-            // Here volume is EffectLevel without the /10 used elsewhere. XNA volume is expected in
-            // 0 to 1.
-            movesound.Volume = 1*game.SoundEngin.EffectLevel;
+            movesound.Volume = game.SoundEngin.EffectLevel / 10f;
             if (game.unlimitedenergy)Energy = MaxEnergy;
         }
         
@@ -1097,9 +1095,7 @@ namespace Robot
                     sidethrust.Pan = -0.5f;
                     if (!game.InGameMenu && !game.LevelCompleate)
                     {
-                        // This sets thrustsound, not sidethrust, so the right-side jet keeps its
-                        // previous volume.
-                        thrustsound.Volume = game.SoundEngin.EffectLevel / 10f * 0.2f;
+                        sidethrust.Volume = game.SoundEngin.EffectLevel / 10f * 0.1f;
                         if (sidethrust.State == SoundState.Stopped)
                             sidethrust.Play();
 
@@ -1143,9 +1139,8 @@ namespace Robot
             if ((ismoveingleft == false && ismoveingright == false) || (ground[0] == true && onice == false))
                 if (sidethrust.State == SoundState.Playing)
                     sidethrust.Pause();
-            // The egg is drawn here only in co-op. Player 2's egg is skipped when only one player
-            // is active.
-            if (game.CoOpMode && !(game.NumberOfPlayers == 1 && name == "player2"))
+            // Player 2's egg is skipped when only one player is active.
+            if (!(game.NumberOfPlayers == 1 && name == "player2"))
             {
                 if (name == "player2")
                     Egg.sprite.Draw(gameTime, spriteBatch, Egg.pos - player1camera, Color.Green);

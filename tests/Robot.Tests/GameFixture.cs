@@ -21,6 +21,14 @@ namespace Robot.Tests
 
         public TestGame Game { get; private set; }
         public string Home { get; private set; }
+        public double Milliseconds = 20000;
+
+        /// <summary>The next frame's time: game time only moves when a test says so.</summary>
+        public GameTime Tick(double elapsed = 1000.0 / 60)
+        {
+            Milliseconds += elapsed;
+            return new GameTime(TimeSpan.FromMilliseconds(Milliseconds), TimeSpan.FromMilliseconds(elapsed));
+        }
 
         public GameFixture()
         {
