@@ -687,9 +687,7 @@ namespace Robot
                                 p1wins++;
                             }
                         }
-                        // The alive and animate checks here look at Player1's box while the height
-                        // check uses Player2's box.
-                        if (Player2.Egg.ground[1] && Player1.Egg.alive && !Player1.Egg.sprite.animate)
+                        if (Player2.Egg.ground[1] && Player2.Egg.alive && !Player2.Egg.sprite.animate)
                         {
                             if (Player2.Egg.pos.Y > Player1.Egg.pos.Y + 450)
                             {

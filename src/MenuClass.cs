@@ -1501,7 +1501,7 @@ namespace Robot
                      }
                      else
                      {
-                         if (Guide.IsTrialMode == true && CurrentLevelSelected >= 1)
+                         if (Guide.IsTrialMode == false || CurrentLevelSelected < 1)
                          {
                              // Versus levels are files test30..test44, at index + 30. The clamp
                              // keeps the index within the 15 versus levels.

@@ -24,6 +24,7 @@ namespace Robot.Tests
                 TestGame game = fixture.Game;
                 string saves = Path.Combine(fixture.Home, "SavedGames", "Robot");
                 if (Directory.Exists(saves)) Directory.Delete(saves, true);
+                game.Gamemode = false;
                 game.ShowIntro = true;
                 game.Menus.MenuLevel = -1;
                 fixture.Milliseconds = 9000;
