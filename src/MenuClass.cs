@@ -250,9 +250,9 @@ namespace Robot
                         lastpad1 = pad1;
                         MenuLevel = 0;
 
-                        // Returns with the arrow on the Options row, which is row 3 in the main
+                        // Returns with the arrow on the Options row, which is row 2 in the main
                         // menu's 195 + row * 100 arrow layout.
-                        CurrentSelection = 3;
+                        CurrentSelection = 2;
                     }
 
                 }

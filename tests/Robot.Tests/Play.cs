@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -12,6 +14,16 @@ namespace Robot.Tests
         public static GamePadState Pad(float leftX, float rightTrigger, params Buttons[] buttons)
         {
             return new GamePadState(new Vector2(leftX, 0), Vector2.Zero, 0, rightTrigger, buttons);
+        }
+
+        /// <summary>
+        /// Holds keys on the keyboard that Game1.Update reads itself, as MonoGame's window events
+        /// would.
+        /// </summary>
+        public static void Keyboard(params Keys[] keys)
+        {
+            typeof(Microsoft.Xna.Framework.Input.Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { new List<Keys>(keys) });
         }
 
         /// <summary>One menu frame with the keys down now and up the frame before.</summary>
