@@ -60,6 +60,23 @@ namespace Robot.Tests
             Hold(fixture, frames, Idle, keys);
         }
 
+        /// <summary>One level editor frame, the cursor driven by pad one as XboxMouse reads it.</summary>
+        public static void Editor(GameFixture fixture, GamePadState pad, params Keys[] keys)
+        {
+            Game1 game = fixture.Game;
+            GameTime time = fixture.Tick();
+            game.kb = new KeyboardState(keys);
+            game.pad1 = pad;
+            game.LevelEditorUpdate(ref time);
+            game.lastkb = game.kb;
+            game.lastpad1 = game.pad1;
+        }
+
+        public static void Editor(GameFixture fixture, params Keys[] keys)
+        {
+            Editor(fixture, Idle, keys);
+        }
+
         /// <summary>Enter on the main menu's level row.</summary>
         public static void ChooseLevel(GameFixture fixture, int level, int players = 1)
         {
