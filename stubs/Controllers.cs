@@ -50,7 +50,7 @@ namespace Microsoft.Xna.Framework.GamerServices
                 if (kb.IsKeyDown(Keys.F)) x = short.MinValue;
                 if (kb.IsKeyDown(Keys.H)) x = short.MaxValue;
                 SDL_JoystickSetVirtualAxis(padTwo, AxisLeftX, x);
-                SDL_JoystickSetVirtualAxis(padTwo, AxisRightTrigger, kb.IsKeyDown(Keys.R) ? short.MaxValue : (short)0);
+                SDL_JoystickSetVirtualAxis(padTwo, AxisRightTrigger, kb.IsKeyDown(Keys.R) ? short.MaxValue : short.MinValue);
                 SDL_JoystickSetVirtualButton(padTwo, ButtonA, (byte)(kb.IsKeyDown(Keys.G) ? 1 : 0));
                 SDL_JoystickSetVirtualButton(padTwo, ButtonX, (byte)(kb.IsKeyDown(Keys.X) ? 1 : 0));
                 SDL_JoystickSetVirtualButton(padTwo, ButtonStart, (byte)(kb.IsKeyDown(Keys.C) ? 1 : 0));
