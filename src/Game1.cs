@@ -1777,13 +1777,13 @@ namespace Robot
                     }
                     else
                     {
-                        spriteBatch.Draw(Menus.TextBack, new Rectangle(270, 80, 740, 150), new Color(255, 255, 255, (int)(byte)tutorialfadeout));
+                        spriteBatch.Draw(Menus.TextBack, new Rectangle(270, 80, 740, 150), new Color(255, 255, 255, tutorialfadeout));
                         if (tutorialfadeout >= 255) spriteBatch.Draw(tutorialgui, new Vector2(610, 180), Color.White);
                         if (tutorialfadeout > 50)
                         {
                             for (int i = 0; i < 3; i++)
                             {
-                                if (Tutorials[i, tutorial] != null) spriteBatch.DrawString(FontPack.DebugFont, Tutorials[i, tutorial], new Vector2(330, 000 + 100 + 20 * i), new Color(255, 255, 255, (int)(byte)tutorialfadeout));
+                                if (Tutorials[i, tutorial] != null) spriteBatch.DrawString(FontPack.DebugFont, Tutorials[i, tutorial], new Vector2(330, 000 + 100 + 20 * i), new Color(255, 255, 255, tutorialfadeout));
 
                             }
                         }

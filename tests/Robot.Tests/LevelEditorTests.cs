@@ -64,7 +64,7 @@ namespace Robot.Tests
                 Game1 game = fixture.Game;
                 game.CurrentTile = 5;
                 game.mouse.pos = new Vector2(175, 125);
-                Play.Editor(fixture, Play.Pad(0, 0, Buttons.X));
+                Play.Editor(fixture, Play.Pad(0, Buttons.X));
                 Play.Editor(fixture);
                 Assert.True(game.LevelTiles[3, 2].Exist);
                 Assert.Equal(5, game.LevelTiles[3, 2].Type);
@@ -103,7 +103,7 @@ namespace Robot.Tests
                 Play.Editor(fixture, Keys.A);
                 game.CurrentTile = 1;
                 game.mouse.pos = new Vector2(175, 225);
-                Play.Editor(fixture, Play.Pad(0, 0, Buttons.X));
+                Play.Editor(fixture, Play.Pad(0, Buttons.X));
                 game.mouse.pos = new Vector2(175, 175);
                 Play.Editor(fixture, Keys.S);
                 Play.Editor(fixture, Keys.T);
@@ -133,7 +133,7 @@ namespace Robot.Tests
                 int turrets = game.NumberOfTurrets, boxes = game.NumberOfObjects;
                 game.mouse.pos = new Vector2(525, 325);
                 Play.Editor(fixture, Keys.W);
-                Play.Editor(fixture, Play.Pad(0, 0, Buttons.B));
+                Play.Editor(fixture, Play.Pad(0, Buttons.B));
                 Play.Editor(fixture);
                 Assert.Equal(turrets + 1, game.NumberOfTurrets);
                 Assert.Equal(new Vector2(500, 300), game.WaterTurrets[turrets].pos);
@@ -141,7 +141,7 @@ namespace Robot.Tests
                 Assert.Equal(new Vector2(500, 300), game.LevelGameObjects[boxes].pos);
 
                 Play.Editor(fixture, Keys.W);
-                Play.Editor(fixture, Play.Pad(0, 0, Buttons.B));
+                Play.Editor(fixture, Play.Pad(0, Buttons.B));
                 Play.Editor(fixture);
                 Assert.Null(game.WaterTurrets[turrets]);
                 Assert.Equal(boxes, game.NumberOfObjects);

@@ -8,12 +8,12 @@ namespace Robot.Tests
     /// <summary>Made input, fed to the game's own update methods as Game1.Update would.</summary>
     static class Play
     {
-        public static readonly GamePadState Idle = Pad(0, 0);
+        public static readonly GamePadState Idle = Pad(0);
 
-        /// <summary>A connected pad: left stick X, right trigger and buttons held.</summary>
-        public static GamePadState Pad(float leftX, float rightTrigger, params Buttons[] buttons)
+        /// <summary>A connected pad: left stick X and buttons held.</summary>
+        public static GamePadState Pad(float leftX, params Buttons[] buttons)
         {
-            return new GamePadState(new Vector2(leftX, 0), Vector2.Zero, 0, rightTrigger, buttons);
+            return new GamePadState(new Vector2(leftX, 0), Vector2.Zero, 0, 0, buttons);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Robot.Tests
                 Assert.Equal(0, game.Tiles[14, 4].Type);
 
                 game.Player2.Egg.pos = new Vector2(700, 160);
-                Play.Hold(fixture, 20, Play.Pad(1, 0));
+                Play.Hold(fixture, 20, Play.Pad(1));
                 Assert.True(game.Player2.pos.X > 1040);
                 Assert.False(game.InGameMenu);
             });
