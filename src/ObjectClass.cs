@@ -242,9 +242,9 @@ namespace Robot
                                         parent.SmallSmokeParticles.SetAngle((float)Math.PI, (float)(Math.PI + 0.4));
                                         parent.SmallSmokeParticles.AddParticles(pos + new Vector2(spriterect.Width / 2, spriterect.Height * 2));
                                         if (sprite.numberofframes < 11)
-                                            parent.SoundEngin.Bang.Play((vel.Y / 20f) * parent.SoundEngin.EffectLevel / 10f);
+                                            parent.SoundEngin.Bang.Play(Math.Min(vel.Y / 20f, 1f) * parent.SoundEngin.EffectLevel / 10f);
                                         else
-                                            parent.SoundEngin.Bang2.Play((vel.Y / 20f) * parent.SoundEngin.EffectLevel / 10f, -0.4f, 0);
+                                            parent.SoundEngin.Bang2.Play(Math.Min(vel.Y / 20f, 1f) * parent.SoundEngin.EffectLevel / 10f, -0.4f, 0);
                                     }
                                 }
                                 vel.Y = 0;

@@ -75,6 +75,26 @@ namespace Robot.Tests
         }
 
         [Fact]
+        public void BoxFallingThroughTheBlankLevelLandsBreaksAndTheGameIsOver()
+        {
+            fixture.Run(() =>
+            {
+                TestGame game = fixture.Game;
+                for (int i = 0; i < 30; i++) game.Player1.Pbestscore[i] = 0;
+                game.Player1.Pbestscore[0] = 6000;
+                Play.ChooseLevel(fixture, 2);
+                for (int i = 0; i < 400 && !game.InGameMenu; i++)
+                {
+                    Play.Hold(fixture, 1);
+                    game.Render(fixture.Tick(0));
+                }
+                Assert.False(game.Player1.Egg.alive);
+                Assert.True(game.Player1.GameOver);
+                Assert.True(game.InGameMenu);
+            });
+        }
+
+        [Fact]
         public void DrivingIntoAWallDoesNotLiftTheRobot()
         {
             fixture.Run(() =>
