@@ -54,43 +54,35 @@ namespace Robot.Tests
         }
 
         [Fact]
-        public void BoxDroppedMoreThanThreeTilesBreaksAndTheGameIsOver()
+        public void BoxDroppedMoreThanThreeTilesOrThroughTheBlankLevelBreaksAndTheGameIsOver()
         {
             fixture.Run(() =>
             {
                 TestGame game = fixture.Game;
+                void FallUntilGameOver()
+                {
+                    for (int i = 0; i < 400 && !game.InGameMenu; i++)
+                    {
+                        Play.Hold(fixture, 1);
+                        game.Render(fixture.Tick(0));
+                    }
+                    Assert.False(game.Player1.Egg.alive);
+                    Assert.True(game.Player1.GameOver);
+                    Assert.True(game.InGameMenu);
+                }
+
                 Play.ChooseLevel(fixture, 0);
                 game.Tiles[12, 4].Exist = false;
                 game.Player1.Egg.pos = new Vector2(605, 60);
                 game.Player1.pos = new Vector2(900, 160);
-                for (int i = 0; i < 150 && !game.InGameMenu; i++)
-                {
-                    Play.Hold(fixture, 1);
-                    game.Render(fixture.Tick(0));
-                }
-                Assert.False(game.Player1.Egg.alive);
-                Assert.True(game.Player1.GameOver);
-                Assert.True(game.InGameMenu);
-            });
-        }
+                FallUntilGameOver();
 
-        [Fact]
-        public void BoxFallingThroughTheBlankLevelLandsBreaksAndTheGameIsOver()
-        {
-            fixture.Run(() =>
-            {
-                TestGame game = fixture.Game;
+                // Level 3 has no file, so it loads the blank level: the box falls the whole
+                // shaft and lands faster than 20 px a frame.
                 for (int i = 0; i < 30; i++) game.Player1.Pbestscore[i] = 0;
                 game.Player1.Pbestscore[0] = 6000;
                 Play.ChooseLevel(fixture, 2);
-                for (int i = 0; i < 400 && !game.InGameMenu; i++)
-                {
-                    Play.Hold(fixture, 1);
-                    game.Render(fixture.Tick(0));
-                }
-                Assert.False(game.Player1.Egg.alive);
-                Assert.True(game.Player1.GameOver);
-                Assert.True(game.InGameMenu);
+                FallUntilGameOver();
             });
         }
 
