@@ -886,6 +886,7 @@ namespace Robot
                 {
                     SavingSystem.Load("Content\\levels\\blanklevel", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
                     player1hasstartloc = false;
+                    player2hasstartloc = false;
                     HasEndLoc = false;
                 }
                 if (kb.IsKeyDown(Keys.E) || pad1.Buttons.RightShoulder == ButtonState.Pressed)
@@ -1273,9 +1274,10 @@ namespace Robot
                     spriteBatch.DrawString(FontPack.DebugFontLarge, "Credits: " + Player1.score, new Vector2(400, 300), Color.Gray);
                     spriteBatch.DrawString(FontPack.DebugFontLarge, "Total Credits: " + tp.ToString(), new Vector2(650, 300), Color.Red);
                     spriteBatch.DrawString(FontPack.DebugFontLarge, "Best Score: " + LevelScores[Menus.CurrentLevelSelected].ToString(), new Vector2(650, 350), Color.Red);
-                    // Runs on every draw frame: the level's personal score is overwritten with
-                    // this run, and the high score and name update when beaten.
-                    Player1.Pbestscore[Menus.CurrentLevelSelected] = Player1.score;
+                    // Runs on every draw frame: the level's personal best, the high score and its
+                    // name update when this run beats them.
+                    if (Player1.score > Player1.Pbestscore[Menus.CurrentLevelSelected])
+                        Player1.Pbestscore[Menus.CurrentLevelSelected] = Player1.score;
                     if (Player1.score > LevelScores[Menus.CurrentLevelSelected]) 
                     {
                         LevelScores[Menus.CurrentLevelSelected] = Player1.score;
@@ -1462,8 +1464,12 @@ namespace Robot
                             Menus.MenuLevel = 0;
                             Menus.CurrentSelection = 0;
                         }
+                        else
+                        {
+                            SavingSystem.Load("Content\\levels\\test" + (Menus.CurrentLevelSelected + MaxWaterTurrets).ToString() + ".xml", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
+                            CopyLevelEditorToLevel(ref gameTime);
+                        }
                     }
-                    CopyLevelEditorToLevel(ref gameTime);
                 }
                 if (optselected == 2)
                 {
@@ -1639,8 +1645,8 @@ namespace Robot
                     if (Tiles[i, j] != null)
                     {
                         // The exit marker draws on the EndLoc row only above a solid tile that is
-                        // not type 6. This reads j+1, so it needs EndLoc above the bottom row.
-                        if (j == EndLoc / TileSize)
+                        // not type 6, so none draws on the bottom row, which has no row below.
+                        if (j == EndLoc / TileSize && j + 1 < GameGloable.MaxVer)
                         {
                             if (Tiles[i, j + 1].Exist && Tiles[i, j + 1].Type != 6)
                                 EndTexture.Draw(gameTime, spriteBatch, new Vector2(i * TileSize, j * TileSize) - player1camera, Color.White);
@@ -1730,7 +1736,7 @@ namespace Robot
                             LazerParticles2.AddParticles(Player2.pos + new Vector2(69 - 1, 116 - 30));
                             TileParticals2.AddParticles(Player2.pos + new Vector2(88, 116));
                         }
-                        Player1.Lazer.Draw(gameTime, spriteBatch, Player2.pos + new Vector2(40, 0) - player1camera, Color.White);
+                        Player2.Lazer.Draw(gameTime, spriteBatch, Player2.pos + new Vector2(40, 0) - player1camera, Color.White);
                     }
                     else
                     {
@@ -1740,7 +1746,7 @@ namespace Robot
                             LazerParticles2.AddParticles(Player2.pos + new Vector2(-24, 116 - 30));
                             TileParticals2.AddParticles(Player2.pos + new Vector2(-24, 116));
                         }
-                        Player1.Lazer.Draw(gameTime, spriteBatch, Player2.pos - new Vector2(40, 0) - player1camera, Color.White, SpriteEffects.FlipHorizontally);
+                        Player2.Lazer.Draw(gameTime, spriteBatch, Player2.pos - new Vector2(40, 0) - player1camera, Color.White, SpriteEffects.FlipHorizontally);
                     }
                 }
             }
@@ -1960,6 +1966,7 @@ namespace Robot
                 {
                     SavingSystem.Load("Content\\levels\\blanklevel", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
                     player1hasstartloc = false;
+                    player2hasstartloc = false;
                     HasEndLoc = false;
                     ConfirmOveride = false;
                     InGameMenu = false;

@@ -106,7 +106,8 @@ namespace Robot
                 if (device != null && loadfromstoragedevice)
                     container = device.OpenContainer("Levels");
 
-                if (loadfromstoragedevice)
+                // With no device to open, the file is looked for in the title folder instead.
+                if (container != null)
                 {
                     path = Path.Combine(container.Path, file);
                 }
@@ -177,12 +178,11 @@ namespace Robot
                 finally
                 {
                     // Closed in finally so a malformed file that makes Deserialize throw does not
-                    // leave the file open.
+                    // leave the file or the container open.
                     fs.Close();
+                    if (device != null && loadfromstoragedevice)
+                        container.Dispose();
                 }
-
-                if (device != null && loadfromstoragedevice)
-                    container.Dispose();
 
             }
         }
@@ -207,9 +207,8 @@ namespace Robot
             finally
             {
                 fs.Close();
+                container.Dispose();
             }
-
-            container.Dispose();
 
         }
     }   

@@ -510,9 +510,9 @@ namespace Robot
 
                     parent.Player1.StopSound();
 
-                    // This test uses Enter held in both frames, unlike the press-edge test
-                    // elsewhere.
-                    if (kb.IsKeyDown(Keys.Enter) == true && lastkb.IsKeyDown(Keys.Enter) == true || pad1.Buttons.A == ButtonState.Pressed && lastpad1.Buttons.A == ButtonState.Released)
+                    // Enter counts on the frame it goes down, like A here and the press-edge
+                    // test elsewhere.
+                    if (kb.IsKeyDown(Keys.Enter) == true && lastkb.IsKeyUp(Keys.Enter) == true || pad1.Buttons.A == ButtonState.Pressed && lastpad1.Buttons.A == ButtonState.Released)
                     {
                         parent.HandleSingIn(ref gameTime);
                         // Copying the state after starting sign-in stops the same press from also
@@ -1250,13 +1250,12 @@ namespace Robot
 
       
         /// <summary>
-        /// Gives player one to the first pad, in index order, that has A down. The loop stops
-        /// before PlayerIndex.Four, so only pads One to Three are checked. If that pad was player
-        /// two, the slots are swapped so both players never share one pad.
+        /// Gives player one to the first pad, in index order from One to Four, that has A down. If
+        /// that pad was player two, the slots are swapped so both players never share one pad.
         /// </summary>
         public void GetPlayerOne()
         {
-            for (PlayerIndex i = PlayerIndex.One; i < PlayerIndex.Four; i++)
+            for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++)
             {
                 GamePadState state = GamePad.GetState(i);
 
@@ -1275,11 +1274,11 @@ namespace Robot
 
         /// <summary>
         /// Gives player two to the first pad with Start down that is not player one's pad. The same
-        /// One-to-Three range applies.
+        /// One-to-Four range applies.
         /// </summary>
         public void GetPlayerTwo()
         {
-            for (PlayerIndex i = PlayerIndex.One; i < PlayerIndex.Four; i++)
+            for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++)
             {
                 GamePadState state = GamePad.GetState(i);
 

@@ -1096,7 +1096,7 @@ namespace Robot
                     if (!game.InGameMenu && !game.LevelCompleate)
                     {
                         sidethrust.Volume = game.SoundEngin.EffectLevel / 10f * 0.1f;
-                        if (sidethrust.State == SoundState.Stopped)
+                        if (sidethrust.State != SoundState.Playing)
                             sidethrust.Play();
 
                         if (id == 0)
@@ -1121,7 +1121,7 @@ namespace Robot
                     if (!game.InGameMenu && !game.LevelCompleate)
                     {
                         sidethrust.Volume = game.SoundEngin.EffectLevel / 10f * 0.1f;
-                        if (sidethrust.State == SoundState.Stopped)
+                        if (sidethrust.State != SoundState.Playing)
                             sidethrust.Play();
                         if (id == 0)
                         {

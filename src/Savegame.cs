@@ -56,14 +56,19 @@ namespace Robot
             string filename = Path.Combine(container.Path, "savegame.sav");
             // FileMode.Create overwrites any earlier save with the new one.
             FileStream stream = File.Open(filename, FileMode.Create);
+            try
+            {
+                //Searilize to XML
+                XmlSerializer serializer = new XmlSerializer(typeof(maingamesave));
+                serializer.Serialize(stream, SaveData);
+            }
+            finally
+            {
+                stream.Close();
 
-            //Searilize to XML
-            XmlSerializer serializer = new XmlSerializer(typeof(maingamesave));
-            serializer.Serialize(stream, SaveData);
-            stream.Close();
-
-            // The container is disposed as soon as writing ends.
-            container.Dispose();
+                // The container is disposed as soon as writing ends, or fails.
+                container.Dispose();
+            }
         }
         public void LoadGame(Game1 Parent)//Loads the game
         {
@@ -79,25 +84,30 @@ namespace Robot
             if (File.Exists(filename))
             {
                 FileStream stream = File.Open(filename, FileMode.Open);
-
-                //Deserialize
-                XmlSerializer serializer = new XmlSerializer(typeof(maingamesave));
-                // Setting XmlResolver to null stops the reader from fetching external entities or
-                // DTDs named in the file.
-                LoadData = (maingamesave)serializer.Deserialize(XmlReader.Create(stream, new XmlReaderSettings { XmlResolver = null }));
-
-                Parent.GameGloable.Version = LoadData.Version;
-
-                //Start Menu Options
-                for (int i = 0; i < 30; i++)
+                try
                 {
-                    // A file whose arrays hold fewer than 30 entries throws here, before the
-                    // stream and container are closed.
-                    Parent.LevelScores[i] = LoadData.BestScores[i];
-                    Parent.LevelScoresName[i] = LoadData.BestNames[i];
+                    //Deserialize
+                    XmlSerializer serializer = new XmlSerializer(typeof(maingamesave));
+                    // Setting XmlResolver to null stops the reader from fetching external entities or
+                    // DTDs named in the file.
+                    LoadData = (maingamesave)serializer.Deserialize(XmlReader.Create(stream, new XmlReaderSettings { XmlResolver = null }));
+
+                    Parent.GameGloable.Version = LoadData.Version;
+
+                    //Start Menu Options
+                    for (int i = 0; i < 30; i++)
+                    {
+                        // A file whose arrays hold fewer than 30 entries throws here; the stream
+                        // and container are still closed below.
+                        Parent.LevelScores[i] = LoadData.BestScores[i];
+                        Parent.LevelScoresName[i] = LoadData.BestNames[i];
+                    }
                 }
-                stream.Close();
-                container.Dispose();
+                finally
+                {
+                    stream.Close();
+                    container.Dispose();
+                }
             }
             else
             {
@@ -158,13 +168,18 @@ namespace Robot
             // Its file name differs from the shared score file, so both can sit side by side
             // without clashing.
             FileStream stream = File.Open(filename, FileMode.Create);
+            try
+            {
+                //Searilize to XML
+                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
+                serializer.Serialize(stream, SaveData);
+            }
+            finally
+            {
+                stream.Close();
 
-            //Searilize to XML
-            XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
-            serializer.Serialize(stream, SaveData);
-            stream.Close();
-
-            container.Dispose();
+                container.Dispose();
+            }
         }
         public void LoadGame(Game1 Parent)//Loads the game
         {
@@ -177,28 +192,32 @@ namespace Robot
             {
                 //Path to file
                 FileStream stream = File.Open(filename, FileMode.Open);
+                try
+                {
+                    //Deserialize
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
+                    // Same resolver setting as the score file, so external references in the XML are
+                    // never followed.
+                    LoadData = (SaveGameData)serializer.Deserialize(XmlReader.Create(stream, new XmlReaderSettings { XmlResolver = null }));
 
-                //Deserialize
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
-                // Same resolver setting as the score file, so external references in the XML are
-                // never followed.
-                LoadData = (SaveGameData)serializer.Deserialize(XmlReader.Create(stream, new XmlReaderSettings { XmlResolver = null }));
+                    Parent.GameGloable.Version = LoadData.version;
 
-                Parent.GameGloable.Version = LoadData.version;
+                    // pbscores must hold at least 30 entries or this loop throws.
+                    for (int i = 0; i < 30; i++) Parent.Player1.Pbestscore[i] = LoadData.pbscores[i];
 
-                // pbscores must hold at least 30 entries or this loop throws.
-                for (int i = 0; i < 30; i++) Parent.Player1.Pbestscore[i] = LoadData.pbscores[i];
+                    Parent.SoundEngin.MusicLevel = LoadData.musiclevel;
+                    Parent.SoundEngin.EffectLevel = LoadData.soundeffectslevel;
+                    Parent.RumbleLevel = LoadData.rumbleon;
 
-                Parent.SoundEngin.MusicLevel = LoadData.musiclevel;
-                Parent.SoundEngin.EffectLevel = LoadData.soundeffectslevel;
-                Parent.RumbleLevel = LoadData.rumbleon;
-
-                Parent.tutorialmode = LoadData.tutorialmode;
-                Parent.AutoRun = LoadData.autorun;
-                Parent.HasShowenEndGame = LoadData.HaveCompleated;
-
-                stream.Close();
-                container.Dispose();
+                    Parent.tutorialmode = LoadData.tutorialmode;
+                    Parent.AutoRun = LoadData.autorun;
+                    Parent.HasShowenEndGame = LoadData.HaveCompleated;
+                }
+                finally
+                {
+                    stream.Close();
+                    container.Dispose();
+                }
             }
             else
             {

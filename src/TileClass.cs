@@ -39,8 +39,6 @@ namespace Robot
             // persists in rect: frames 9–11 and frames above 15 keep whatever height was set last.
             if (Type == 7)
             {
-                tmp = rect;
-
                 // Frames 0–3 share the lowest height of 6.
                 if (sprite.curframe < 4)
                     rect.Height = 6;
@@ -62,6 +60,7 @@ namespace Robot
                     rect.Height = 26;
                 else if (sprite.curframe == 15)
                     rect.Height = 14;
+                tmp = rect;
                 return tmp;
             }
             else

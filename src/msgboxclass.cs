@@ -34,8 +34,8 @@ namespace Robot
             msg.Enqueue(new msgstru(ref inmsg, ref inpos));
         }
         /// <summary>
-        /// With overide set, pending messages are dropped and the new one is shown on the next
-        /// Draw, though the timer is not reset.
+        /// With overide set, pending and current messages are dropped and the new one is shown on
+        /// the next Draw, for the full time.
         /// </summary>
         public void WriteMsg(string inmsg, Vector2 inpos, GameTime time, bool overide)
         {
@@ -43,7 +43,7 @@ namespace Robot
             {
                 msg.Clear();
                 msg.Enqueue(new msgstru(ref inmsg, ref inpos));
-                CurMsg = new msgstru(ref inmsg, ref inpos);
+                CurMsg.msg = null;
             }
             else msg.Enqueue(new msgstru(ref inmsg, ref inpos));
         }

@@ -42,6 +42,11 @@ namespace Robot.Tests
                 Assert.Equal(start1, loaded1);
                 Assert.Equal(start2, loaded2);
                 Assert.Equal(900, loadedExit);
+
+                // With no device the slot is not found, so the blank level loads.
+                game.SavingSystem.Load("test150.xml", ref game.GameGloable, ref game.LevelTiles, ref game.LevelGameObjects, ref game.NumberOfObjects, ref loaded1, true, null, game.TileIcons, game.Content, ref loadedExit, ref game.WaterTurrets, ref turrets, ref loaded2, game);
+                Assert.False(game.LevelTiles[5, 7].Exist);
+                Assert.True(game.LevelTiles[0, 0].Exist);
             });
         }
     }

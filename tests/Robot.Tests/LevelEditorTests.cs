@@ -98,7 +98,9 @@ namespace Robot.Tests
         {
             InEditor(() =>
             {
-                Game1 game = fixture.Game;
+                TestGame game = fixture.Game;
+                game.mouse.pos = new Vector2(275, 175);
+                Play.Editor(fixture, Keys.D2);
                 MenuRow(-1);
                 Play.Editor(fixture, Keys.A);
                 game.CurrentTile = 1;
@@ -112,6 +114,11 @@ namespace Robot.Tests
                 game.mouse.pos = new Vector2(500, 460);
                 Play.Editor(fixture, Keys.E);
                 Assert.Equal(450, game.EndLoc);
+                // Clearing dropped player two's start too.
+                game.NumberOfPlayers = 2;
+                Play.Editor(fixture, Keys.T);
+                Assert.False(game.Gamemode);
+                game.NumberOfPlayers = 1;
                 Play.Editor(fixture, Keys.T);
                 Assert.True(game.Gamemode);
                 Assert.Equal(new Vector2(150, 150), game.Player1.pos);
@@ -121,6 +128,14 @@ namespace Robot.Tests
                 Play.Hold(fixture, 1, Keys.Enter);
                 Assert.False(game.Gamemode);
                 Assert.True(game.Leveleditormode);
+
+                // An exit on the bottom row has no row below it to draw over.
+                game.mouse.pos = new Vector2(500, 4960);
+                Play.Editor(fixture, Keys.E);
+                Assert.Equal(4950, game.EndLoc);
+                Play.Editor(fixture, Keys.T);
+                Assert.True(game.Gamemode);
+                game.Render(fixture.Tick(0));
             });
         }
 

@@ -1,4 +1,6 @@
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -39,6 +41,7 @@ namespace Robot.Tests
                 TestGame game = fixture.Game;
                 Play.ChooseLevel(fixture, 0);
                 game.LevelScores[0] = 0;
+                game.Player1.Pbestscore[0] = 0;
                 game.Player1.Egg.pos = new Vector2(320, 310);
                 game.Player1.pos = new Vector2(360, 310);
                 for (int i = 0; i < 200 && !game.LevelCompleate; i++) Play.Hold(fixture, 1, Keys.Left);
@@ -50,6 +53,12 @@ namespace Robot.Tests
                 Assert.Equal(game.Player1.score, game.Player1.Pbestscore[0]);
                 Assert.Equal(game.Player1.score, game.LevelScores[0]);
                 Assert.Equal(game.Player1.name, game.LevelScoresName[0]);
+
+                // A replay that scores less keeps the personal best.
+                int best = game.Player1.score + 100;
+                game.Player1.Pbestscore[0] = best;
+                game.Render(fixture.Tick(0));
+                Assert.Equal(best, game.Player1.Pbestscore[0]);
             });
         }
 
@@ -91,13 +100,28 @@ namespace Robot.Tests
         {
             fixture.Run(() =>
             {
-                Game1 game = fixture.Game;
+                TestGame game = fixture.Game;
                 Play.ChooseLevel(fixture, 0);
                 game.Player1.Egg.pos = new Vector2(800, 160);
                 game.Player1.pos = new Vector2(1040, 160);
                 Play.Hold(fixture, 40, Keys.Right);
                 Assert.Equal(160, game.Player1.pos.Y, 1);
                 Assert.Equal(1060, game.Player1.pos.X, 1);
+
+                // Driving on solid ground pauses the side thrust; on ice it plays again.
+                SoundEffectInstance sidethrust = (SoundEffectInstance)typeof(Mobs).GetField("sidethrust", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.Player1);
+                game.Player1.pos = new Vector2(900, 160);
+                for (int i = 0; i < 5; i++)
+                {
+                    Play.Hold(fixture, 1, Keys.Right);
+                    game.Render(fixture.Tick(0));
+                }
+                Assert.Equal(SoundState.Paused, sidethrust.State);
+                for (int i = 16; i < 22; i++) game.Tiles[i, 4].Type = 2;
+                Play.Hold(fixture, 1, Keys.Right);
+                game.Render(fixture.Tick(0));
+                Assert.Equal(SoundState.Playing, sidethrust.State);
+                game.Player1.StopSound();
             });
         }
 

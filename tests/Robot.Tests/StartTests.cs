@@ -38,7 +38,7 @@ namespace Robot.Tests
 
                 GameTime time = fixture.Tick();
                 game.kb = new KeyboardState(Keys.Enter);
-                game.lastkb = game.kb;
+                game.lastkb = new KeyboardState();
                 game.Menus.Update(ref game.kb, ref game.lastkb, ref game.pad1, ref game.lastpad1, ref game.Gamemode, ref game.Leveleditormode, ref time);
                 Assert.Equal(0, game.Menus.MenuLevel);
                 for (int i = 0; i < 20; i++)

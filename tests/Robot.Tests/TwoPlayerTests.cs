@@ -42,7 +42,7 @@ namespace Robot.Tests
         }
 
         [Fact]
-        public void PlayerTwoWinsTheLeadWhileTheRivalBoxIsBreaking()
+        public void PlayerTwoWinsTheLeadWhileTheRivalBoxIsBreakingThenPreviousLevelLoadsLevelOne()
         {
             fixture.Run(() =>
             {
@@ -59,6 +59,19 @@ namespace Robot.Tests
                 Assert.False(game.Player1Won);
                 Assert.Equal(wins + 1, game.p2wins);
                 game.EndLoc = 0;
+
+                // Previous Level loads that level's file, not the level just played.
+                game.LevelTiles[14, 4].Type = 5;
+                game.Menus.CurrentLevelSelected = 1;
+                game.optselected = 1;
+                game.kb = new KeyboardState(Keys.Enter);
+                game.lastkb = new KeyboardState();
+                GameTime time = fixture.Tick();
+                game.GameUpdate(ref time);
+                Assert.False(game.LevelCompleate);
+                Assert.Equal(0, game.Menus.CurrentLevelSelected);
+                Assert.Equal(0, game.Tiles[14, 4].Type);
+                Assert.Equal(new Vector2(1000, 150), game.Player2.pos);
             });
         }
 
