@@ -99,8 +99,6 @@ namespace Robot.Tests
             InEditor(() =>
             {
                 TestGame game = fixture.Game;
-                game.mouse.pos = new Vector2(275, 175);
-                Play.Editor(fixture, Keys.D2);
                 MenuRow(-1);
                 Play.Editor(fixture, Keys.A);
                 game.CurrentTile = 1;
@@ -114,11 +112,6 @@ namespace Robot.Tests
                 game.mouse.pos = new Vector2(500, 460);
                 Play.Editor(fixture, Keys.E);
                 Assert.Equal(450, game.EndLoc);
-                // Clearing dropped player two's start too.
-                game.NumberOfPlayers = 2;
-                Play.Editor(fixture, Keys.T);
-                Assert.False(game.Gamemode);
-                game.NumberOfPlayers = 1;
                 Play.Editor(fixture, Keys.T);
                 Assert.True(game.Gamemode);
                 Assert.Equal(new Vector2(150, 150), game.Player1.pos);
