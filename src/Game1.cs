@@ -132,17 +132,17 @@ namespace Robot
         public GamePadState pad2;
         public GamePadState lastpad2;
         PlayerIndex forfitindex;
-        GamePadState tmp ;
-        GamePadState lasttmp;
+        GamePadState forfitpad ;
+        GamePadState lastforfitpad;
         public TileClass[,] Tiles;
         public TileClass[,] LevelTiles;
         public Texture2D Grid;
         public XboxMouse mouse;
         public msgboxclass msg = new msgboxclass();
-        int tp = 0;
+        int totalpoints = 0;
         public GloableClass GameGloable;
         Texture2D Zalnetologo;
-        public SoundEffect gs;
+        public SoundEffect CoolSound;
         /// <summary>
         /// One timed step of the scripted intro: action code, start time in game milliseconds, and
         /// how long it lasts in milliseconds.
@@ -168,7 +168,7 @@ namespace Robot
         PlayerScript[] thrusts = new PlayerScript[40];
         int mpointer = 0;
         int tpointer = 0;
-        bool haveplayeds = false;
+        bool haveplayedcoolsound = false;
 
         public Game1()
         {
@@ -736,13 +736,13 @@ namespace Robot
                 {
                     if (NumberOfPlayers == 2)
                     {
-                        Int32 hh = 0;
+                        Int32 unusedframe = 0;
                         // The 40x40 robot boxes and 35x40 or 35x35 box rectangles are hard-coded
                         // collision sizes; they are not read from the sprites.
                         if (CanInteractWithPlayer)
                         {
-                            Player1.getcol(new Rectangle((Int32)Player2.pos.X, (Int32)Player2.pos.Y, 40, 40), -1, ref hh);
-                            Player2.getcol(new Rectangle((Int32)Player1.pos.X, (Int32)Player1.pos.Y, 40, 40), -1, ref hh);
+                            Player1.getcol(new Rectangle((Int32)Player2.pos.X, (Int32)Player2.pos.Y, 40, 40), -1, ref unusedframe);
+                            Player2.getcol(new Rectangle((Int32)Player1.pos.X, (Int32)Player1.pos.Y, 40, 40), -1, ref unusedframe);
                         }
                         if (CanInteractWithEggs)
                         {
@@ -856,7 +856,7 @@ namespace Robot
         }
         public void LevelEditorUpdate(ref GameTime gameTime)
         {
-            Int32 a;
+            Int32 solidtiles;
             Vector2 pos;
             bool found;
             if (!InGameMenu)
@@ -929,12 +929,12 @@ namespace Robot
                 if (CurrentTile >= NumberOfTileIcons) CurrentTile = 0;
                 // Counts solid tiles; testing needs more than 242, which must exceed the solid
                 // border ring alone.
-                a = 0;
+                solidtiles = 0;
                 for (int i = 0; i < GameGloable.MaxHor; i++)
                 {
                     for (int j = 0; j < GameGloable.MaxVer; j++)
                     {
-                        if (LevelTiles[i, j].Exist) a++;
+                        if (LevelTiles[i, j].Exist) solidtiles++;
                     }
                 }
                 if (EndLoc <= 0) HasEndLoc = false;
@@ -1118,7 +1118,7 @@ namespace Robot
                     // In two-player mode the T key starts a test on every frame it is held, so the
                     // level restarts each frame until it is released; the error message below is
                     // edge-triggered.
-                    if ((kb.IsKeyDown(Keys.T) || pad1.Buttons.Back == ButtonState.Pressed) && player1hasstartloc && player2hasstartloc && HasEndLoc && a > 242)
+                    if ((kb.IsKeyDown(Keys.T) || pad1.Buttons.Back == ButtonState.Pressed) && player1hasstartloc && player2hasstartloc && HasEndLoc && solidtiles > 242)
                     {
 
                         CopyLevelEditorToLevel(ref gameTime);
@@ -1129,12 +1129,12 @@ namespace Robot
                         if (!player1hasstartloc) msg.WriteMsg("You Can Not Test The Level Without A Start Location", new Vector2(300, 200), gameTime, true);
                         else if (!player2hasstartloc) msg.WriteMsg("You Can Not Test The Level Without Player 2 Start Location", new Vector2(300, 200), gameTime, true);
                         else if (!HasEndLoc) msg.WriteMsg("You Can Not Test The Level Without A End Location", new Vector2(300, 200), gameTime, true);
-                        else if (a <= 242) msg.WriteMsg("You Can Not Test The Level Without Adding Some Tiles", new Vector2(300, 200), gameTime, true);
+                        else if (solidtiles <= 242) msg.WriteMsg("You Can Not Test The Level Without Adding Some Tiles", new Vector2(300, 200), gameTime, true);
                     }
                 }
                 else
                 {
-                    if ((kb.IsKeyDown(Keys.T) && player1hasstartloc && HasEndLoc && a > 242 || pad1.Buttons.Back == ButtonState.Pressed && player1hasstartloc && HasEndLoc && a > 242))
+                    if ((kb.IsKeyDown(Keys.T) && player1hasstartloc && HasEndLoc && solidtiles > 242 || pad1.Buttons.Back == ButtonState.Pressed && player1hasstartloc && HasEndLoc && solidtiles > 242))
                     {
 
                         CopyLevelEditorToLevel(ref gameTime);
@@ -1144,7 +1144,7 @@ namespace Robot
                     {
                         if (!player1hasstartloc) msg.WriteMsg("You Can Not Test The Level Without A Start Location", new Vector2(300, 200),gameTime,true);
                         else if (!HasEndLoc) msg.WriteMsg("You Can Not Test The Level Without A End Location", new Vector2(300, 200),gameTime,true);
-                        else if (a <= 242) msg.WriteMsg("You Can Not Test The Level Without Adding Some Tiles", new Vector2(300, 200),gameTime,true);
+                        else if (solidtiles <= 242) msg.WriteMsg("You Can Not Test The Level Without Adding Some Tiles", new Vector2(300, 200),gameTime,true);
                     }
                 }
 
@@ -1272,7 +1272,7 @@ namespace Robot
                 if (NumberOfPlayers == 1 || CoOpMode)
                 {
                     spriteBatch.DrawString(FontPack.DebugFontLarge, "Credits: " + Player1.score, new Vector2(400, 300), Color.Gray);
-                    spriteBatch.DrawString(FontPack.DebugFontLarge, "Total Credits: " + tp.ToString(), new Vector2(650, 300), Color.Red);
+                    spriteBatch.DrawString(FontPack.DebugFontLarge, "Total Credits: " + totalpoints.ToString(), new Vector2(650, 300), Color.Red);
                     spriteBatch.DrawString(FontPack.DebugFontLarge, "Best Score: " + LevelScores[Menus.CurrentLevelSelected].ToString(), new Vector2(650, 350), Color.Red);
                     // Runs on every draw frame: the level's personal best, the high score and its
                     // name update when this run beats them.
@@ -1308,10 +1308,10 @@ namespace Robot
         public void UpdateLevelCompleate(ref GameTime gameTime)
         {
             SoundEngin.dumpvolume();
-            // tp is the sum of the personal scores for all levels and gates how far the player can
+            // totalpoints is the sum of the personal scores for all levels and gates how far the player can
             // advance.
-            tp = 0;
-            for (int i = 0; i < MaxWaterTurrets; i++) tp += Player1.Pbestscore[i];
+            totalpoints = 0;
+            for (int i = 0; i < MaxWaterTurrets; i++) totalpoints += Player1.Pbestscore[i];
             Player1.StopSound();
             Player2.StopSound();
             if (kb.IsKeyDown(Keys.Up) && lastkb.IsKeyUp(Keys.Up) || pad1.ThumbSticks.Left.Y >= 0.8f && lastpad1.ThumbSticks.Left.Y < 0.8f || pad2.ThumbSticks.Left.Y >= 0.8f && lastpad2.ThumbSticks.Left.Y < 0.8f || pad1.DPad.Up == ButtonState.Pressed && lastpad1.DPad.Up == ButtonState.Released || pad2.DPad.Up == ButtonState.Pressed && lastpad2.DPad.Up == ButtonState.Released)
@@ -1329,11 +1329,11 @@ namespace Robot
                     // Credits needed for the next level: (level number) times a rate of 3000, 4000
                     // above level 10, 4500 above 20 and 5000 above 25. For example, leaving level
                     // 12 needs 12 × 4000 = 48000.
-                    Int32 number = 3000;
-                    if (Menus.CurrentLevelSelected+1 > 10) number = 4000;
-                    if (Menus.CurrentLevelSelected + 1 > 20) number = 4500;
-                    if (Menus.CurrentLevelSelected + 1 > 25) number = 5000;
-                    if ((Menus.CurrentLevelSelected+1)*number<=tp&&Menus.CurrentLevelSelected<29)
+                    Int32 CreditsPerLevel = 3000;
+                    if (Menus.CurrentLevelSelected+1 > 10) CreditsPerLevel = 4000;
+                    if (Menus.CurrentLevelSelected + 1 > 20) CreditsPerLevel = 4500;
+                    if (Menus.CurrentLevelSelected + 1 > 25) CreditsPerLevel = 5000;
+                    if ((Menus.CurrentLevelSelected+1)*CreditsPerLevel<=totalpoints&&Menus.CurrentLevelSelected<29)
                     {
                         Menus.CurrentLevelSelected++;
                         if (NumberOfPlayers == 1 || CoOpMode)
@@ -1492,13 +1492,13 @@ namespace Robot
             }
             // When every level has a nonzero personal score, the end-game screen shows once and
             // progress is saved at once.
-            Boolean got = true;
+            Boolean allscored = true;
             for (int i = 0; i < MaxWaterTurrets; i++)
             {
                 if (Player1.Pbestscore[i] == 0)
-                    got = false;
+                    allscored = false;
             }
-            if (got)
+            if (allscored)
             {
                 if (!HasShowenEndGame)
                 {
@@ -1519,8 +1519,8 @@ namespace Robot
             if (ConfirmOveride)
             {
                 // During the forfeit prompt only the pad that chose Restart is read.
-                tmp = GamePad.GetState(forfitindex);
-                if (kb.IsKeyDown(Keys.A) || tmp.Buttons.A == ButtonState.Pressed && lasttmp.Buttons.A == ButtonState.Released)
+                forfitpad = GamePad.GetState(forfitindex);
+                if (kb.IsKeyDown(Keys.A) || forfitpad.Buttons.A == ButtonState.Pressed && lastforfitpad.Buttons.A == ButtonState.Released)
                 {
                     CopyLevelEditorToLevel(ref gameTime);
                     LevelCompleate = true;
@@ -1539,17 +1539,17 @@ namespace Robot
                     ConfirmOveride = false;
                     // Input states are overwritten so the confirming A press does not also trigger
                     // the level-complete menu on this frame.
-                    pad1 = tmp;
+                    pad1 = forfitpad;
                     lastpad1 = pad1;
                     lastpad2 = pad1;
                     pad2 = pad1;
                     optselected = 2;
                 }
-                if (kb.IsKeyDown(Keys.B) || tmp.Buttons.B == ButtonState.Pressed && lasttmp.Buttons.B == ButtonState.Released)
+                if (kb.IsKeyDown(Keys.B) || forfitpad.Buttons.B == ButtonState.Pressed && lastforfitpad.Buttons.B == ButtonState.Released)
                 {
                     ConfirmOveride = false;
                 }
-                lasttmp = tmp;
+                lastforfitpad = forfitpad;
             }
             else
             {
@@ -1589,14 +1589,14 @@ namespace Robot
                             if (GamePad.GetState(PlayerOne).Buttons.A == ButtonState.Pressed)
                             {
                                 forfitindex = PlayerOne;
-                                lasttmp = GamePad.GetState(PlayerOne);
+                                lastforfitpad = GamePad.GetState(PlayerOne);
                             }
                             else
                             {
                                 if (GamePad.GetState(PlayerTwo).Buttons.A == ButtonState.Pressed)
                                 {
                                     forfitindex = PlayerTwo;
-                                    lasttmp = GamePad.GetState(PlayerTwo);
+                                    lastforfitpad = GamePad.GetState(PlayerTwo);
                                 }
                             }
                         }
@@ -1839,15 +1839,15 @@ namespace Robot
         }
         public void DrawLevelEdotorGui(ref GameTime gameTime)
         {
-            byte temp;
+            byte panelalpha;
             // The fade counter runs up to 512 but is clamped to 255 for use as alpha.
-            if (leveleditorfade > 255) temp = 255;
-            else temp = (byte)leveleditorfade;
-            spriteBatch.Draw(Menus.TextBack, new Rectangle(0, 0, 350, 105), new Color(255, 255, 255, (int)temp));
-            spriteBatch.Draw(thumbstick, new Rectangle(280, TileSize, TileSize, TileSize), new Color(255, 255, 255, (int)temp));
-            spriteBatch.DrawString(FontPack.DebugFontLarge, "Tile: ", new Vector2(002 + 120, 002 + 55), new Color(0, 0, 0, (int)temp));
-            spriteBatch.DrawString(FontPack.DebugFontLarge, "Tile: ", new Vector2(000 + 120, 000 + 55), new Color(255, 255, 255, (int)temp));
-            TileIcons[CurrentTile].Draw(gameTime, spriteBatch, new Vector2(200, 50), new Color(255, 255, 255, (int)temp));
+            if (leveleditorfade > 255) panelalpha = 255;
+            else panelalpha = (byte)leveleditorfade;
+            spriteBatch.Draw(Menus.TextBack, new Rectangle(0, 0, 350, 105), new Color(255, 255, 255, (int)panelalpha));
+            spriteBatch.Draw(thumbstick, new Rectangle(280, TileSize, TileSize, TileSize), new Color(255, 255, 255, (int)panelalpha));
+            spriteBatch.DrawString(FontPack.DebugFontLarge, "Tile: ", new Vector2(002 + 120, 002 + 55), new Color(0, 0, 0, (int)panelalpha));
+            spriteBatch.DrawString(FontPack.DebugFontLarge, "Tile: ", new Vector2(000 + 120, 000 + 55), new Color(255, 255, 255, (int)panelalpha));
+            TileIcons[CurrentTile].Draw(gameTime, spriteBatch, new Vector2(200, 50), new Color(255, 255, 255, (int)panelalpha));
 
         }
         public void Drawleveleditor(ref GameTime gameTime)
@@ -2235,7 +2235,7 @@ namespace Robot
         private void SetPlayerAnimateData()
         {
             Zalnetologo = Content.Load<Texture2D>("imgs\\gui\\zalneto");
-            gs = Content.Load<SoundEffect>("audio\\effects\\coolsound");
+            CoolSound = Content.Load<SoundEffect>("audio\\effects\\coolsound");
             Player1.pos = new Vector2(-200, 200);
             Player1.Egg.pos.X = -100;
             // Intro script times are in milliseconds of game time: thrust bursts at 1.4 s, 4.9 s
@@ -2268,10 +2268,10 @@ namespace Robot
                 {
                     // The intro sound plays once, after 5.5 seconds, at a volume made by scaling
                     // EffectLevel from 0–10 down to 0–1.
-                    if (!haveplayeds)
+                    if (!haveplayedcoolsound)
                     {
-                        gs.Play(SoundEngin.EffectLevel / 10f);
-                        haveplayeds = true;
+                        CoolSound.Play(SoundEngin.EffectLevel / 10f);
+                        haveplayedcoolsound = true;
                     }
                 }
                 if (gameTime.TotalGameTime.TotalMilliseconds > 10000)

@@ -36,14 +36,14 @@ namespace Robot
         {
             TilesType = new int[GameGloable.MaxHor * GameGloable.MaxVer];
             TilesExist = new bool[GameGloable.MaxHor * GameGloable.MaxVer];
-            int ib2 = 0;
+            int tileindex = 0;
             for (int i = 0; i < GameGloable.MaxHor; i++)
             {
                 for (int y = 0; y < GameGloable.MaxVer; y++)
                 {
-                    TilesType[ib2] = InTiles[i, y].Type;
-                    TilesExist[ib2] = InTiles[i, y].Exist;
-                    ib2++;
+                    TilesType[tileindex] = InTiles[i, y].Type;
+                    TilesExist[tileindex] = InTiles[i, y].Exist;
+                    tileindex++;
                 }
             }
 
@@ -124,18 +124,18 @@ namespace Robot
                     XmlSerializer xs = new XmlSerializer(typeof(Datuma));
                     Level = new Datuma();
                     Level = (Datuma)xs.Deserialize(fs);
-                    int ib2 = 0;
+                    int tileindex = 0;
                     for (int i = 0; i < GameGloable.MaxHor; i++)
                     {
                         for (int y = 0; y < GameGloable.MaxVer; y++)
                         {
                             // Type -1 marks a tile with no icon, so no sprite is copied; any other
                             // type must be a valid index into tileicons.
-                            if (Level.TilesType[ib2] != -1)
-                                Tiles[i,y].sprite.makecopy(tileicons[Level.TilesType[ib2]]);
-                            Tiles[i, y].Type = Level.TilesType[ib2];
-                            Tiles[i,y].Exist = Level.TilesExist[ib2];
-                            ib2++;
+                            if (Level.TilesType[tileindex] != -1)
+                                Tiles[i,y].sprite.makecopy(tileicons[Level.TilesType[tileindex]]);
+                            Tiles[i, y].Type = Level.TilesType[tileindex];
+                            Tiles[i,y].Exist = Level.TilesExist[tileindex];
+                            tileindex++;
                         }
                     }
                     numberofobjs = Level.NumberOfObjects;

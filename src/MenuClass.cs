@@ -411,26 +411,26 @@ namespace Robot
                                     // needs 12 * 4000 = 48000 and index 0 is always free. The same
                                     // table appears in DrawMainMenu and UpdateTwoPlayerMenu and
                                     // must stay in step with this one.
-                                    int TotalCredits = 3000;
+                                    int CreditsPerLevel = 3000;
 
                                     if (CurrentLevelSelected + 1 > 10)
                                     {
-                                        TotalCredits = 4000;
+                                        CreditsPerLevel = 4000;
                                     }
 
                                  
                                     if (CurrentLevelSelected + 1 > 20)
                                     {
-                                        TotalCredits = 4500;
+                                        CreditsPerLevel = 4500;
                                     }
 
                                     if (CurrentLevelSelected + 1 > 25)
                                     {
-                                        TotalCredits = 5000;
+                                        CreditsPerLevel = 5000;
                                     }
 
 
-                                    if (CurrentLevelSelected * TotalCredits <= totalpoints)
+                                    if (CurrentLevelSelected * CreditsPerLevel <= totalpoints)
                                     {
                                         // Level files are numbered by zero-based index, so index 0
                                         // loads test0.xml.
@@ -718,29 +718,29 @@ namespace Robot
                         spriteBatch.DrawString(FontPack.DebugFontLarge, "Total Credits: " + totalpoints.ToString(), new Vector2(850, 200), Color.White);
 
 
-                        int TotalCredits = 3000;
+                        int CreditsPerLevel = 3000;
 
                         if (CurrentLevelSelected + 1 > 10)
                         {
-                            TotalCredits = 4000;
+                            CreditsPerLevel = 4000;
                         }
 
 
                         if (CurrentLevelSelected + 1 > 20)
                         {
-                            TotalCredits = 4500;
+                            CreditsPerLevel = 4500;
                         }
 
                         if (CurrentLevelSelected  + 1 > 25)
                         {
-                            TotalCredits = 5000;
+                            CreditsPerLevel = 5000;
                         }
 
 
 
                         // Same unlock test as Update, so the panel shows scores only for levels
                         // that can be started.
-                        if (totalpoints >= CurrentLevelSelected * TotalCredits)
+                        if (totalpoints >= CurrentLevelSelected * CreditsPerLevel)
                         {
                             spriteBatch.DrawString(FontPack.DebugFontLarge, "Personal Best", new Vector2(850, 300), Color.White);
                             spriteBatch.DrawString(FontPack.DebugFontLarge, "Credits: " + parent.Player1.Pbestscore[CurrentLevelSelected].ToString(), new Vector2(900, 350), Color.White);
@@ -750,7 +750,7 @@ namespace Robot
                         }
                         else
                         {
-                            spriteBatch.DrawString(FontPack.DebugFontLarge, "You Require " + (CurrentLevelSelected * TotalCredits).ToString(), new Vector2(850, 300), Color.White);
+                            spriteBatch.DrawString(FontPack.DebugFontLarge, "You Require " + (CurrentLevelSelected * CreditsPerLevel).ToString(), new Vector2(850, 300), Color.White);
                             spriteBatch.DrawString(FontPack.DebugFontLarge, "Credits To Unlock", new Vector2(850, 350), Color.White);
                             spriteBatch.DrawString(FontPack.DebugFontLarge, "This Level", new Vector2(850, 400), Color.White);
                         }
@@ -1138,7 +1138,7 @@ namespace Robot
             if (parent.pad1.Buttons.Y == ButtonState.Pressed && parent.pad1.Buttons.LeftShoulder == ButtonState.Pressed && parent.pad1.Buttons.Back == ButtonState.Pressed && parent.lastpad1.Buttons.Y == ButtonState.Released)
             {
                 parent.unlimitedenergy = !parent.unlimitedenergy;
-                parent.gs.Play();
+                parent.CoolSound.Play();
             }
 
 
@@ -1451,27 +1451,27 @@ namespace Robot
                 {
                     if (parent.CoOpMode == true)
                     {
-                        int TotalCredits = 3000;
+                        int CreditsPerLevel = 3000;
 
                         if (CurrentLevelSelected + 1 > 10)
                         {
-                            TotalCredits = 4000;
+                            CreditsPerLevel = 4000;
                         }
 
                         if (CurrentLevelSelected + 1 > 20)
                         {
-                            TotalCredits = 4500;
+                            CreditsPerLevel = 4500;
                         }
 
                         if (CurrentLevelSelected + 1 > 25)
                         {
-                            TotalCredits = 5000;
+                            CreditsPerLevel = 5000;
                         }
 
 
                         // Co-op uses the same credit table and unlock test as single player,
                         // against the totalpoints last summed on the main menu.
-                        if (CurrentLevelSelected * TotalCredits <= totalpoints)
+                        if (CurrentLevelSelected * CreditsPerLevel <= totalpoints)
                         {
                             parent.SavingSystem.Load(@"Content\levels\test" + CurrentLevelSelected.ToString() + ".xml", ref parent.GameGloable, ref parent.LevelTiles, ref parent.LevelGameObjects, ref parent.NumberOfObjects, ref parent.player1startloc, false, parent.StorageDevices.MainDevice, parent.TileIcons, parent.Content, ref parent.EndLoc, ref parent.WaterTurrets, ref parent.NumberOfTurrets, ref parent.player2startloc, parent);
 

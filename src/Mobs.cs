@@ -222,33 +222,33 @@ namespace Robot
             if (new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height).Intersects(rect))
             {
                 // The robot is pushed out of the overlapping rectangle in the nearest free
-                // direction. Each ring tries up, left, right and down at distance disx, in that
+                // direction. Each ring tries up, left, right and down at the ring's distance, in that
                 // order, so with equal distances the upward exit wins. For example, an overlap of
                 // 3 pixels from above and 3 from the left resolves upward.
-                int disx = 1;//this stests to see if in broder
+                int distance = 1;//this stests to see if in broder
                 Vector2 direction = Vector2.Zero;
                 // This loop only ends when some direction clears the rectangle. It relies on the
-                // rectangle being finite, because disx grows by one each ring until an exit is
+                // rectangle being finite, because distance grows by one each ring until an exit is
                 // found.
                 while (new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                 {
-                    direction.Y = -disx;
+                    direction.Y = -distance;
                     direction.X = 0;
                     if (!new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                         break;
-                    direction.X = -disx;
+                    direction.X = -distance;
                     direction.Y = 0;
                     if (!new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                         break;
-                    direction.X = disx;
+                    direction.X = distance;
                     direction.Y = 0;
                     if (!new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                         break;
-                    direction.Y = disx;
+                    direction.Y = distance;
                     direction.X = 0;
                     if (!new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                         break;
-                    disx++;
+                    distance++;
                 }
                 pos += direction;
                 
@@ -421,7 +421,7 @@ namespace Robot
                 }
                 if (new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height).Intersects(rect))
                 {
-                    int disx = 1;//this stests to see if in broder
+                    int distance = 1;//this stests to see if in broder
                     Vector2 direction = Vector2.Zero;
                     // Type 4 is never pushed out, so the robot can be inside it. Only the flag and
                     // velocity checks below apply.
@@ -429,23 +429,23 @@ namespace Robot
                     {
                         while (new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                         {
-                            direction.Y = -disx;
+                            direction.Y = -distance;
                             direction.X = 0;
                             if (!new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                                 break;
-                            direction.X = -disx;
+                            direction.X = -distance;
                             direction.Y = 0;
                             if (!new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                                 break;
-                            direction.X = disx;
+                            direction.X = distance;
                             direction.Y = 0;
                             if (!new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                                 break;
-                            direction.Y = disx;
+                            direction.Y = distance;
                             direction.X = 0;
                             if (!new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height).Intersects(rect))
                                 break;
-                            disx++;
+                            distance++;
                         }
                         pos += direction;
                     }
@@ -863,37 +863,37 @@ namespace Robot
                 }
             }
 
-            bool dotile=false;
+            bool onsolidtile=false;
             // The tile reads here and in the ice checks above index tiles[x+1, y+1] without bounds
             // checks. They assume the robot stays inside the grid.
             Point tilepnt=new Point((int)((pos.X) / 50),(int)((pos.Y) / 50)+1);
-            Rectangle tpos=new Rectangle((int)pos.X, (int)pos.Y,spriterect.Width,spriterect.Height+2);
+            Rectangle checkrec=new Rectangle((int)pos.X, (int)pos.Y,spriterect.Width,spriterect.Height+2);
             if (tiles[tilepnt.X, tilepnt.Y].Exist)
                 if (tiles[tilepnt.X, tilepnt.Y].Type != 6 && tiles[tilepnt.X, tilepnt.Y].Type != 4 && tiles[tilepnt.X, tilepnt.Y].Type != 3)
-                    if (tpos.Intersects(tiles[tilepnt.X, tilepnt.Y].rect))
+                    if (checkrec.Intersects(tiles[tilepnt.X, tilepnt.Y].rect))
                     {
-                        dotile = true;
+                        onsolidtile = true;
                     }
             if (tiles[tilepnt.X + 1, tilepnt.Y].Exist)
                 if (tiles[tilepnt.X + 1, tilepnt.Y].Type != 6 && tiles[tilepnt.X + 1, tilepnt.Y].Type != 4 && tiles[tilepnt.X + 1, tilepnt.Y].Type != 3)
-                    if (tpos.Intersects(tiles[tilepnt.X + 1, tilepnt.Y].rect))
+                    if (checkrec.Intersects(tiles[tilepnt.X + 1, tilepnt.Y].rect))
                     {
-                        dotile = true;
+                        onsolidtile = true;
                     }
             // A type 3 tile under the robot only starts animating when no other solid tile type is
             // also under it.
-            if (dotile==false)
+            if (onsolidtile==false)
             {
 
                 if (tiles[tilepnt.X, tilepnt.Y].Exist)
                     if (tiles[tilepnt.X, tilepnt.Y].Type == 3)
-                        if (tpos.Intersects(tiles[tilepnt.X, tilepnt.Y].rect))
+                        if (checkrec.Intersects(tiles[tilepnt.X, tilepnt.Y].rect))
                         {
                             tiles[tilepnt.X, tilepnt.Y].sprite.animate = true;
                         }
                 if (tiles[tilepnt.X + 1, tilepnt.Y].Exist)
                     if (tiles[tilepnt.X + 1, tilepnt.Y].Type == 3)
-                        if (tpos.Intersects(tiles[tilepnt.X + 1, tilepnt.Y].rect))
+                        if (checkrec.Intersects(tiles[tilepnt.X + 1, tilepnt.Y].rect))
                         {
                             tiles[tilepnt.X + 1, tilepnt.Y].sprite.animate = true;
                         }

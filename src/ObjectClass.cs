@@ -124,32 +124,32 @@ namespace Robot
                     if(type != 6)
                     if ((new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height)).Intersects(rect))
                     {
-                        int devi = 1;
-                        Vector2 allview = Vector2.Zero;
+                        int distance = 1;
+                        Vector2 direction = Vector2.Zero;
                         if (type != 4)
                         {
                             // Searches outward one pixel at a time, trying up, left, right then
                             // down at each distance. It stops at the first offset that clears
                             // rect, so ties push the box upward. A box sunk 3 px into a floor
-                            // clears at devi 3, straight up.
-                            while ((new Rectangle((int)(pos.X + allview.X), (int)(pos.Y + allview.Y), spriterect.Width, spriterect.Height)).Intersects(rect))
+                            // clears at distance 3, straight up.
+                            while ((new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height)).Intersects(rect))
                             {
-                                allview.Y = -devi;
-                                allview.X = 0;
-                                if (!(new Rectangle((int)(pos.X + allview.X), (int)(pos.Y + allview.Y), spriterect.Width, spriterect.Height)).Intersects(rect)) break;
-                                allview.X = -devi;
-                                allview.Y = 0;
-                                if (!(new Rectangle((int)(pos.X + allview.X), (int)(pos.Y + allview.Y), spriterect.Width, spriterect.Height)).Intersects(rect)) break;
-                                allview.X = devi;
-                                allview.Y = 0;
-                                if (!(new Rectangle((int)(pos.X + allview.X), (int)(pos.Y + allview.Y), spriterect.Width, spriterect.Height)).Intersects(rect)) break;
-                                allview.Y = devi;
-                                allview.X = 0;
-                                if (!(new Rectangle((int)(pos.X + allview.X), (int)(pos.Y + allview.Y), spriterect.Width, spriterect.Height)).Intersects(rect)) break;
-                                devi++;
+                                direction.Y = -distance;
+                                direction.X = 0;
+                                if (!(new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height)).Intersects(rect)) break;
+                                direction.X = -distance;
+                                direction.Y = 0;
+                                if (!(new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height)).Intersects(rect)) break;
+                                direction.X = distance;
+                                direction.Y = 0;
+                                if (!(new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height)).Intersects(rect)) break;
+                                direction.Y = distance;
+                                direction.X = 0;
+                                if (!(new Rectangle((int)(pos.X + direction.X), (int)(pos.Y + direction.Y), spriterect.Width, spriterect.Height)).Intersects(rect)) break;
+                                distance++;
                             }
                         }
-                        pos += allview;
+                        pos += direction;
                     }
                     if(type != 6)
                     {
@@ -363,54 +363,54 @@ namespace Robot
                 }
             }
 
-            bool fok = false;
-            Point step = new Point((int)(pos.X / 50), (int)(pos.Y / 50) + 1);
+            bool onbreakabletile = false;
+            Point tilepnt = new Point((int)(pos.X / 50), (int)(pos.Y / 50) + 1);
             Rectangle checkrec = new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height + 2);
             // checkrec is the box extended 2 px down. Touching a type 3, 4 or 6 tile beneath
-            // either bottom column sets fok, but only type 3 tiles are started crumbling.
-            if (tiles[step.X, step.Y].Exist)
+            // either bottom column sets onbreakabletile, but only type 3 tiles are started crumbling.
+            if (tiles[tilepnt.X, tilepnt.Y].Exist)
             {
-                if (tiles[step.X, step.Y].Type == 6 || tiles[step.X, step.Y].Type == 4 || tiles[step.X, step.Y].Type == 3)
+                if (tiles[tilepnt.X, tilepnt.Y].Type == 6 || tiles[tilepnt.X, tilepnt.Y].Type == 4 || tiles[tilepnt.X, tilepnt.Y].Type == 3)
                 {
-                    if (checkrec.Intersects(tiles[step.X, step.Y].rect))
+                    if (checkrec.Intersects(tiles[tilepnt.X, tilepnt.Y].rect))
                     {
-                        fok = true;
+                        onbreakabletile = true;
 
                     }
                 }
             }
-            if (tiles[step.X + 1, step.Y].Exist)
+            if (tiles[tilepnt.X + 1, tilepnt.Y].Exist)
             {
-                if (tiles[step.X + 1, step.Y].Type == 6 || tiles[step.X + 1, step.Y].Type == 4 || tiles[step.X + 1, step.Y].Type == 3)
+                if (tiles[tilepnt.X + 1, tilepnt.Y].Type == 6 || tiles[tilepnt.X + 1, tilepnt.Y].Type == 4 || tiles[tilepnt.X + 1, tilepnt.Y].Type == 3)
                 {
-                    if (checkrec.Intersects(tiles[step.X + 1, step.Y].rect))
+                    if (checkrec.Intersects(tiles[tilepnt.X + 1, tilepnt.Y].rect))
                     {
-                        fok = true;
+                        onbreakabletile = true;
 
                     }
                 }
             }
-            if (fok)
+            if (onbreakabletile)
             {
-                if (tiles[step.X, step.Y].Exist)
+                if (tiles[tilepnt.X, tilepnt.Y].Exist)
                 {
-                    if (tiles[step.X, step.Y].Type == 3)
+                    if (tiles[tilepnt.X, tilepnt.Y].Type == 3)
                     {
-                        if (checkrec.Intersects(tiles[step.X, step.Y].rect))
+                        if (checkrec.Intersects(tiles[tilepnt.X, tilepnt.Y].rect))
                         {
-                            tiles[step.X, step.Y].sprite.animate = true;
+                            tiles[tilepnt.X, tilepnt.Y].sprite.animate = true;
                         }
                         
                     }
                     
                 }
-                if (tiles[step.X + 1, step.Y].Exist)
+                if (tiles[tilepnt.X + 1, tilepnt.Y].Exist)
                 {
-                    if (tiles[step.X + 1, step.Y].Type == 3)
+                    if (tiles[tilepnt.X + 1, tilepnt.Y].Type == 3)
                     {
-                        if (checkrec.Intersects(tiles[step.X + 1, step.Y].rect))
+                        if (checkrec.Intersects(tiles[tilepnt.X + 1, tilepnt.Y].rect))
                         {
-                            tiles[step.X + 1, step.Y].sprite.animate = true;
+                            tiles[tilepnt.X + 1, tilepnt.Y].sprite.animate = true;
                         }
                     }
                 }
@@ -580,50 +580,50 @@ namespace Robot
                     }
                 }
             }
-            bool fok = false;
-            Point step = new Point((int)(pos.X / 50), (int)(pos.Y / 50) + 1);
+            bool onbreakabletile = false;
+            Point tilepnt = new Point((int)(pos.X / 50), (int)(pos.Y / 50) + 1);
             Rectangle checkrec = new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height + 2);
-            if (tiles[step.X, step.Y].Exist)
+            if (tiles[tilepnt.X, tilepnt.Y].Exist)
             {
-                if (tiles[step.X, step.Y].Type == 6 || tiles[step.X, step.Y].Type == 4 || tiles[step.X, step.Y].Type == 3)
+                if (tiles[tilepnt.X, tilepnt.Y].Type == 6 || tiles[tilepnt.X, tilepnt.Y].Type == 4 || tiles[tilepnt.X, tilepnt.Y].Type == 3)
                 {
-                    if (checkrec.Intersects(tiles[step.X, step.Y].rect))
+                    if (checkrec.Intersects(tiles[tilepnt.X, tilepnt.Y].rect))
                     {
-                        fok = true;
+                        onbreakabletile = true;
 
                     }
                 }
             }
-            if (tiles[step.X + 1, step.Y].Exist)
+            if (tiles[tilepnt.X + 1, tilepnt.Y].Exist)
             {
-                if (tiles[step.X + 1, step.Y].Type == 6 || tiles[step.X + 1, step.Y].Type == 4 || tiles[step.X + 1, step.Y].Type == 3)
+                if (tiles[tilepnt.X + 1, tilepnt.Y].Type == 6 || tiles[tilepnt.X + 1, tilepnt.Y].Type == 4 || tiles[tilepnt.X + 1, tilepnt.Y].Type == 3)
                 {
-                    if (checkrec.Intersects(tiles[step.X + 1, step.Y].rect))
+                    if (checkrec.Intersects(tiles[tilepnt.X + 1, tilepnt.Y].rect))
                     {
-                        fok = true;
+                        onbreakabletile = true;
 
                     }
                 }
             }
-            if (fok)
+            if (onbreakabletile)
             {
-                if (tiles[step.X, step.Y].Exist)
+                if (tiles[tilepnt.X, tilepnt.Y].Exist)
                 {
-                    if (tiles[step.X, step.Y].Type == 3)
+                    if (tiles[tilepnt.X, tilepnt.Y].Type == 3)
                     {
-                        if (checkrec.Intersects(tiles[step.X, step.Y].rect))
+                        if (checkrec.Intersects(tiles[tilepnt.X, tilepnt.Y].rect))
                         {
-                            tiles[step.X, step.Y].sprite.animate = true;
+                            tiles[tilepnt.X, tilepnt.Y].sprite.animate = true;
                         }
                     }
                 }
-                if (tiles[step.X + 1, step.Y].Exist)
+                if (tiles[tilepnt.X + 1, tilepnt.Y].Exist)
                 {
-                    if (tiles[step.X + 1, step.Y].Type == 3)
+                    if (tiles[tilepnt.X + 1, tilepnt.Y].Type == 3)
                     {
-                        if (checkrec.Intersects(tiles[step.X + 1, step.Y].rect))
+                        if (checkrec.Intersects(tiles[tilepnt.X + 1, tilepnt.Y].rect))
                         {
-                            tiles[step.X + 1, step.Y].sprite.animate = true;
+                            tiles[tilepnt.X + 1, tilepnt.Y].sprite.animate = true;
                         }
                     }
                 }
