@@ -182,7 +182,7 @@ namespace Robot
             viewport = new Rectangle(0, 0, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight);
             // Sprites are laid out for a 1280x720 frame; the scale maps that frame onto the
             // 1280x800 back buffer, so Y stretches by 800/720 (about 1.11) and X stays at 1.
-            ScalingMatrix = Matrix.CreateScale(new Vector3((float)graphics.PreferredBackBufferWidth / (float)1280, (float)graphics.PreferredBackBufferHeight / (float)720, 1));
+            ScalingMatrix = Matrix.CreateScale(new Vector3((float)graphics.PreferredBackBufferWidth / 1280, (float)graphics.PreferredBackBufferHeight / 720, 1));
             BoxParticalsSmoke = new ExplosionSmokeParticleSystem(this, 1, "imgs\\particals\\smoke");
             BoxParticalsExplosion = new ExplosionParticleSystem(this, 1, "imgs\\particals\\explosion");
             SmokeParticles1 = new ExplosionSmokeParticleSystem(this, 1, "imgs\\particals\\smoke");

@@ -1,3 +1,10 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Storage;
+
 namespace Robot
 {
     public class GetDeviceClass
@@ -6,13 +13,13 @@ namespace Robot
 
         public bool GetDeviceRequest = false;
 
-        public Microsoft.Xna.Framework.Storage.StorageDevice MainDevice;
+        public StorageDevice MainDevice;
 
-        private System.TimeSpan devicetime = System.TimeSpan.Zero;
+        private TimeSpan devicetime = TimeSpan.Zero;
 
         private bool firsttry = false;
 
-        private Microsoft.Xna.Framework.Graphics.Texture2D DeviceFlag;
+        private Texture2D DeviceFlag;
 
         /// <summary>
         /// 0 means still requesting, 1 means the player chose no device, and 2 means a device was
@@ -22,41 +29,41 @@ namespace Robot
 
         private Game1 parent;
 
-        public GetDeviceClass(Microsoft.Xna.Framework.Content.ContentManager Content, string path, Game1 theparent)
+        public GetDeviceClass(ContentManager Content, string path, Game1 theparent)
         {
 
-            DeviceFlag = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(path);
+            DeviceFlag = Content.Load<Texture2D>(path);
             parent = theparent;
         }
 
-        public void Update(Microsoft.Xna.Framework.PlayerIndex curindex, Microsoft.Xna.Framework.GameTime time)
+        public void Update(PlayerIndex curindex, GameTime time)
         {
 
-            if ((GotDevice == 0))
+            if (GotDevice == 0)
             {
-                if((GetDeviceRequest && !SelectingDevice))
+                if(GetDeviceRequest && !SelectingDevice)
                 {
-                    if ((firsttry == false))
+                    if (firsttry == false)
                     {
                         devicetime = time.TotalGameTime;
                         firsttry = true;
                     }
 
                     // A signed-out player drops the device so the picker opens again.
-                    if ((Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[curindex] == null))
+                    if (Gamer.SignedInGamers[curindex] == null)
                     {
-                        if ((MainDevice != null))
+                        if (MainDevice != null)
                             MainDevice = null;
                     }
 
-                    if (((MainDevice == null) || !(MainDevice.IsConnected)))
+                    if (MainDevice == null || !MainDevice.IsConnected)
                     {
                         // Waits 100 ms of real time after the request before opening the picker.
                         // If the Guide is already showing, the timer restarts so the full wait
                         // applies again once it closes.
-                        if ((((devicetime.TotalMilliseconds + 100) < time.TotalGameTime.TotalMilliseconds)))
+                        if (devicetime.TotalMilliseconds + 100 < time.TotalGameTime.TotalMilliseconds)
                         {
-                            if (Microsoft.Xna.Framework.GamerServices.Guide.IsVisible)
+                            if (Guide.IsVisible)
                                 firsttry = false;
                             else
                             {
@@ -64,7 +71,7 @@ namespace Robot
                                 // Set before the async call so later updates don't open a second
                                 // picker while this one is still pending.
                                 SelectingDevice = true;
-                                Microsoft.Xna.Framework.GamerServices.Guide.BeginShowStorageDeviceSelector(findstoragedevice, "getdevice");
+                                Guide.BeginShowStorageDeviceSelector(findstoragedevice, "getdevice");
                             }
                         }
                     }
@@ -78,14 +85,13 @@ namespace Robot
             }
         }
         
-        private void findstoragedevice(System.IAsyncResult result)
+        private void findstoragedevice(IAsyncResult result)
         {
-            Microsoft.Xna.Framework.Storage.StorageDevice mainDevice = Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result);
-            MainDevice = mainDevice;
+            MainDevice = Guide.EndShowStorageDeviceSelector(result);
             SelectingDevice = false;
             // A null result means no device was picked, so the game runs without saving and the
             // warning image is drawn.
-            if ((MainDevice == null))
+            if (MainDevice == null)
             {
                 GotDevice = 1;
                 parent.DeviceOveride = true;
@@ -95,7 +101,7 @@ namespace Robot
 
         }
 
-        public void getdevice(Microsoft.Xna.Framework.GameTime time, Microsoft.Xna.Framework.PlayerIndex curindex)
+        public void getdevice(GameTime time, PlayerIndex curindex)
         {
             GetDeviceRequest = true;
             MainDevice = null;
@@ -103,10 +109,10 @@ namespace Robot
             firsttry = false;
         }
 
-        public void Draw(ref Microsoft.Xna.Framework.Graphics.SpriteBatch sb)
+        public void Draw(ref SpriteBatch sb)
         {
-            if ((GotDevice == 1))
-                sb.Draw(DeviceFlag, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
+            if (GotDevice == 1)
+                sb.Draw(DeviceFlag, Vector2.Zero, Color.White);
         }
     }
 }

@@ -97,8 +97,6 @@ namespace Robot
         /// </summary>
         public void Load(String file, ref GloableClass GameGloable, ref TileClass[,] Tiles, ref ObjectClass[] InObject, ref int numberofobjs, ref Vector2 startloc, bool loadfromstoragedevice, StorageDevice device, AnimatedTexture2D[] tileicons, ContentManager Content, ref int theendloc, ref TurretClass[] turrets, ref int numberofturrets, ref Vector2 p2startloc, Game1 theparent)
         {
-            Game1 parent;
-            parent = theparent;
             if (file != null)
             {
                 StorageContainer container = null;
@@ -157,7 +155,7 @@ namespace Robot
 
                     // In co-op both players start at the first start location and StartLocation2
                     // is ignored.
-                    if (parent.CoOpMode)
+                    if (theparent.CoOpMode)
                         p2startloc = Level.StartLocation;
                     else
                         p2startloc = Level.StartLocation2;
@@ -170,7 +168,7 @@ namespace Robot
                         // As with objects, a turret saved at the origin is read back as an empty
                         // slot.
                         if (Level.TurretsPos[i] != Vector2.Zero)
-                            turrets[i] = new TurretClass(Content, Level.TurretsPos[i], parent);
+                            turrets[i] = new TurretClass(Content, Level.TurretsPos[i], theparent);
                         else turrets[i] = null;
                     }
                     

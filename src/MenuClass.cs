@@ -1657,9 +1657,6 @@ namespace Robot
         {
             parent.spriteBatch.Draw(SelectionArrow, new Vector2(480, 195 + CurrentSelection * 100), Color.White);
 
-            // col is reset to black before each row but is not read in this method.
-            Color col = Color.Black;
-
             if (CurrentSelection == 0)
             {
                 if (parent.AutoRun == true)
@@ -1683,8 +1680,6 @@ namespace Robot
                 }
             }
 
-
-            col = Color.Black;
 
  
             if (CurrentSelection == 1)
@@ -1741,8 +1736,6 @@ namespace Robot
                     }
                 }
             }
-
-            col = Color.Black;
 
             if (CurrentSelection == 2)
             {

@@ -88,8 +88,7 @@ namespace Robot
             
             Egg = new ObjectClass(eggtext,game, 11);
             Egg.id = -1;
-            SoundEffect se = Content.Load<SoundEffect>("audio\\effects\\TrackSoundEffect");
-            movesound = se.Play(0, 0, 0, true);
+            movesound = Content.Load<SoundEffect>("audio\\effects\\TrackSoundEffect").Play(0, 0, 0, true);
             movesound.Stop();
             movesound.Volume = 1;
 
@@ -214,8 +213,8 @@ namespace Robot
             // value, the undo has no effect on the caller.
             if (type == 6)
             {
-                rect.Y += (int)4;
-                rect.Height -= (int)4;
+                rect.Y += 4;
+                rect.Height -= 4;
             }
             //3 stage influid collition detection
             //cheacks to see if sprite bound intersets  if so:            
@@ -300,11 +299,11 @@ namespace Robot
                     // Damage per contact frame depends on difficulty: 1, 2, or 5 hp for Diff 0 to
                     // 2, and instant death at 3. Any other Diff value does no damage.
                     if (game.Diff == 0)
-                        Hp -= (float)(1);
+                        Hp -= 1;
                     else if (game.Diff == 1)
-                        Hp -= (float)(2);
+                        Hp -= 2;
                     else if (game.Diff == 2)
-                        Hp -= (float)(5);
+                        Hp -= 5;
                     else if (game.Diff == 3)
                         Hp = 0;
                 }
@@ -328,11 +327,11 @@ namespace Robot
                     if (type == 6)
                     {
                         if (game.Diff == 0)
-                            Hp -= (float)(1);
+                            Hp -= 1;
                         else if (game.Diff == 1)
-                            Hp -= (float)(2);
+                            Hp -= 2;
                         else if (game.Diff == 2)
-                            Hp -= (float)(5);
+                            Hp -= 5;
                         else if (game.Diff == 3)
                             Hp = 0;
                     }
@@ -377,8 +376,8 @@ namespace Robot
 
             if (type == 6)
             {
-                rect.Y -= (int)4;
-                rect.Height += (int)4;
+                rect.Y -= 4;
+                rect.Height += 4;
             }
         }
         /// <summary>
@@ -401,11 +400,11 @@ namespace Robot
                     if (new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height).Intersects(rect))
                     {
                         if (game.Diff == 0)
-                            Hp -= (float)(1);
+                            Hp -= 1;
                         else if (game.Diff == 1)
-                            Hp -= (float)(2);
+                            Hp -= 2;
                         else if (game.Diff == 2)
-                            Hp -= (float)(5);
+                            Hp -= 5;
                         else if (game.Diff == 3)
                             Hp = 0;
                     }
@@ -416,8 +415,8 @@ namespace Robot
                 // bottom. Only the middle band of the tile collides.
                 if (type == 6)
                 {
-                    rect.Y += (int)14;
-                    rect.Height -= (int)20;
+                    rect.Y += 14;
+                    rect.Height -= 20;
                 }
                 if (new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height).Intersects(rect))
                 {
@@ -488,11 +487,11 @@ namespace Robot
                         else if (type == 6)
                         {
                             if (game.Diff == 0)
-                                Hp -= (float)(1);
+                                Hp -= 1;
                             else if (game.Diff == 1)
-                                Hp -= (float)(2);
+                                Hp -= 2;
                             else if (game.Diff == 2)
-                                Hp -= (float)(5);
+                                Hp -= 5;
                             else if (game.Diff == 3)
                                 Hp = 0;
                         }
@@ -516,11 +515,11 @@ namespace Robot
                             if (type == 6)
                             {
                                 if (game.Diff == 0)
-                                    Hp -= (float)(1);
+                                    Hp -= 1;
                                 else if (game.Diff == 1)
-                                    Hp -= (float)(2);
+                                    Hp -= 2;
                                 else if (game.Diff == 2)
-                                    Hp -= (float)(5);
+                                    Hp -= 5;
                                 else if (game.Diff == 3)
                                     Hp = 0;
                             }
@@ -531,8 +530,8 @@ namespace Robot
 
                     if (type == 6)
                     {
-                        rect.Y -= (int)14;
-                        rect.Height += (int)20;
+                        rect.Y -= 14;
+                        rect.Height += 20;
                     }
                 }
             }

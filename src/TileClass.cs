@@ -33,8 +33,6 @@ namespace Robot
 
         public Rectangle GetRect()
         {
-            Rectangle tmp;
-
             // Type 7 rewrites rect.Height in place from the animation frame. The new height
             // persists in rect: frames 9–11 and frames above 15 keep whatever height was set last.
             if (Type == 7)
@@ -60,8 +58,7 @@ namespace Robot
                     rect.Height = 26;
                 else if (sprite.curframe == 15)
                     rect.Height = 14;
-                tmp = rect;
-                return tmp;
+                return rect;
             }
             else
                 return rect;
