@@ -21,6 +21,7 @@ namespace Robot
         public GraphicsDeviceManager graphics;
         public SpriteBatch spriteBatch;
         public const int MaxWaterTurrets = 30;
+        public const int NumberOfLevels = 30;
         public const int TileSize = 50;
         public const int NumberOfTileIcons = 8;
         public Texture2D locarrow;
@@ -57,8 +58,8 @@ namespace Robot
         public Int32 CurrentTile = 0;
         public maingamesave MainSaveData = new maingamesave();
         public SaveGameData ProfileSaveData = new SaveGameData();
-        public int[] LevelScores= new int[MaxWaterTurrets];
-        public string[] LevelScoresName = new string[MaxWaterTurrets];
+        public int[] LevelScores= new int[NumberOfLevels];
+        public string[] LevelScoresName = new string[NumberOfLevels];
         public Byte Diff = 1;
         public bool LevelCompleate = false;
         public int NumberOfPlayers = 1;
@@ -893,23 +894,23 @@ namespace Robot
                 {
                     // Snaps the exit row to the tile grid: mouse Y 437 gives 8 times 50, which is
                     // 400.
-                    EndLoc = TileSize * (int)(mouse.pos.Y / 50);
+                    EndLoc = TileSize * (int)(mouse.pos.Y / TileSize);
                     HasEndLoc = true;
                 }
-                // Start markers can only go inside the solid border ring; the 50-unit bounds match
-                // TileSize.
+                // Start markers can only go inside the solid border ring; the lower bounds are
+                // one TileSize in.
                 if (kb.IsKeyDown(Keys.S) && lastkb.IsKeyUp(Keys.S) && kb.IsKeyUp(Keys.LeftControl) || pad1.Buttons.RightStick == ButtonState.Pressed && lastpad1.Buttons.RightStick == ButtonState.Released)
-                    if (mouse.pos.X > 50 && mouse.pos.X < (GameGloable.MaxHor - 1) * TileSize && mouse.pos.Y > 50 && mouse.pos.Y < (GameGloable.MaxVer - 1) * TileSize)
+                    if (mouse.pos.X > TileSize && mouse.pos.X < (GameGloable.MaxHor - 1) * TileSize && mouse.pos.Y > TileSize && mouse.pos.Y < (GameGloable.MaxVer - 1) * TileSize)
                     {
                         player1hasstartloc = true;
-                        player1startloc = new Vector2(TileSize * (int)(mouse.pos.X / 50), TileSize * (int)(mouse.pos.Y / 50));
+                        player1startloc = new Vector2(TileSize * (int)(mouse.pos.X / TileSize), TileSize * (int)(mouse.pos.Y / TileSize));
                     }
                     else msg.WriteMsg("Error! You Can Not Add The Start Location There", new Vector2(300, 200),gameTime,true);
                 if (kb.IsKeyDown(Keys.D2) && lastkb.IsKeyUp(Keys.D2) && kb.IsKeyUp(Keys.LeftControl) || pad1.Buttons.LeftStick == ButtonState.Pressed && lastpad1.Buttons.LeftStick == ButtonState.Released)
-                    if (mouse.pos.X > 50 && mouse.pos.X < (GameGloable.MaxHor - 1) * TileSize && mouse.pos.Y > 50 && mouse.pos.Y < (GameGloable.MaxVer - 1) * TileSize)
+                    if (mouse.pos.X > TileSize && mouse.pos.X < (GameGloable.MaxHor - 1) * TileSize && mouse.pos.Y > TileSize && mouse.pos.Y < (GameGloable.MaxVer - 1) * TileSize)
                     {
                         player2hasstartloc = true;
-                        player2startloc = new Vector2(TileSize * (int)(mouse.pos.X / 50), TileSize * (int)(mouse.pos.Y / 50));
+                        player2startloc = new Vector2(TileSize * (int)(mouse.pos.X / TileSize), TileSize * (int)(mouse.pos.Y / TileSize));
                     }
                     else msg.WriteMsg("Error! You Can Not Add The Start Location There", new Vector2(300, 200),gameTime,true);
                 // Scrolling the tile choice triggers on key release, on a D-pad press, or when the
@@ -941,7 +942,7 @@ namespace Robot
                 if (player1startloc.Y <= 0) player1hasstartloc = false;
                 if (kb.IsKeyDown(Keys.W) && lastkb.IsKeyUp(Keys.W) || pad1.Buttons.LeftShoulder == ButtonState.Pressed && lastpad1.Buttons.LeftShoulder == ButtonState.Released)
                 {
-                    pos = new Vector2(TileSize * (int)(mouse.pos.X / 50), TileSize * (int)(mouse.pos.Y / 50));
+                    pos = new Vector2(TileSize * (int)(mouse.pos.X / TileSize), TileSize * (int)(mouse.pos.Y / TileSize));
                     Vector2 chkpos = pos / TileSize;
                     // Tile-index limits of 1 to 21 and 1 to 98 keep turrets and objects off the
                     // border; they are fixed numbers, not read from GameGloable.
@@ -994,8 +995,8 @@ namespace Robot
 
                 if (mouse.rb == ButtonState.Pressed && mouse.lasrb == ButtonState.Released)
                 {
-                    pos = new Vector2(TileSize * (int)(mouse.pos.X / 50), TileSize * (int)(mouse.pos.Y / 50));
-                    Vector2 chkpos = pos / 50;
+                    pos = new Vector2(TileSize * (int)(mouse.pos.X / TileSize), TileSize * (int)(mouse.pos.Y / TileSize));
+                    Vector2 chkpos = pos / TileSize;
                     if (chkpos.X > 0 && chkpos.Y > 0 && chkpos.X < 22 && chkpos.Y < 99)
                     {
                         found = false;
@@ -1311,7 +1312,7 @@ namespace Robot
             // totalpoints is the sum of the personal scores for all levels and gates how far the player can
             // advance.
             totalpoints = 0;
-            for (int i = 0; i < MaxWaterTurrets; i++) totalpoints += Player1.Pbestscore[i];
+            for (int i = 0; i < NumberOfLevels; i++) totalpoints += Player1.Pbestscore[i];
             Player1.StopSound();
             Player2.StopSound();
             if (kb.IsKeyDown(Keys.Up) && lastkb.IsKeyUp(Keys.Up) || pad1.ThumbSticks.Left.Y >= 0.8f && lastpad1.ThumbSticks.Left.Y < 0.8f || pad2.ThumbSticks.Left.Y >= 0.8f && lastpad2.ThumbSticks.Left.Y < 0.8f || pad1.DPad.Up == ButtonState.Pressed && lastpad1.DPad.Up == ButtonState.Released || pad2.DPad.Up == ButtonState.Pressed && lastpad2.DPad.Up == ButtonState.Released)
@@ -1359,7 +1360,7 @@ namespace Robot
                                 else
                                 {
                                     // Solo and co-op levels are files test0 to test29; versus
-                                    // levels start at index 30, the MaxWaterTurrets value used as
+                                    // levels start at index 30, NumberOfLevels used as
                                     // an offset.
                                     SavingSystem.Load("Content\\levels\\test" + Menus.CurrentLevelSelected.ToString() + ".xml", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
                                     if (player1startloc.Y > 0) player1hasstartloc = true;
@@ -1397,7 +1398,7 @@ namespace Robot
                             }
                             else
                             {
-                                SavingSystem.Load("Content\\levels\\test" + (Menus.CurrentLevelSelected + MaxWaterTurrets).ToString() + ".xml", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
+                                SavingSystem.Load("Content\\levels\\test" + (Menus.CurrentLevelSelected + NumberOfLevels).ToString() + ".xml", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
                                 if (player1startloc.Y > 0) player1hasstartloc = true;
                                 if (player2startloc.Y > 0) player2hasstartloc = true;
                                 if (player1startloc != Vector2.Zero) player1hasstartloc = true;
@@ -1466,7 +1467,7 @@ namespace Robot
                         }
                         else
                         {
-                            SavingSystem.Load("Content\\levels\\test" + (Menus.CurrentLevelSelected + MaxWaterTurrets).ToString() + ".xml", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
+                            SavingSystem.Load("Content\\levels\\test" + (Menus.CurrentLevelSelected + NumberOfLevels).ToString() + ".xml", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
                             CopyLevelEditorToLevel(ref gameTime);
                         }
                     }
@@ -1493,7 +1494,7 @@ namespace Robot
             // When every level has a nonzero personal score, the end-game screen shows once and
             // progress is saved at once.
             Boolean allscored = true;
-            for (int i = 0; i < MaxWaterTurrets; i++)
+            for (int i = 0; i < NumberOfLevels; i++)
             {
                 if (Player1.Pbestscore[i] == 0)
                     allscored = false;
@@ -1705,7 +1706,7 @@ namespace Robot
                     {
                         // Angles are in radians; about -102 to -12 degrees aims the laser to the
                         // right, and -147 to -57 degrees aims it to the left.
-                        LazerParticles1.SetAngles(-1.7853982f, -0.21460181f);
+                        LazerParticles1.SetAngles(-1f - MathHelper.PiOver4, -1f + MathHelper.PiOver4);
                         LazerParticles1.AddParticles(Player1.pos + new Vector2(69 - 1, 116 - 30));
                         TileParticals1.AddParticles(Player1.pos + new Vector2(88, 116));
                     }
@@ -1715,7 +1716,7 @@ namespace Robot
                 {
                     if (!InGameMenu && !LevelCompleate)
                     {
-                        LazerParticles1.SetAngles(-2.5707965f, -1f);
+                        LazerParticles1.SetAngles(-1f - MathHelper.PiOver2, -1f);
                         LazerParticles1.AddParticles(Player1.pos + new Vector2(-24, 116 - 30));
                         TileParticals1.AddParticles(Player1.pos + new Vector2(-24, 116));
                     }
@@ -1732,7 +1733,7 @@ namespace Robot
                     {
                         if (!InGameMenu && !LevelCompleate)
                         {
-                            LazerParticles2.SetAngles(-1.7853982f, -0.21460181f);
+                            LazerParticles2.SetAngles(-1f - MathHelper.PiOver4, -1f + MathHelper.PiOver4);
                             LazerParticles2.AddParticles(Player2.pos + new Vector2(69 - 1, 116 - 30));
                             TileParticals2.AddParticles(Player2.pos + new Vector2(88, 116));
                         }
@@ -1742,7 +1743,7 @@ namespace Robot
                     {
                         if (!InGameMenu && !LevelCompleate)
                         {
-                            LazerParticles2.SetAngles(-2.5707965f, -1f);
+                            LazerParticles2.SetAngles(-1f - MathHelper.PiOver2, -1f);
                             LazerParticles2.AddParticles(Player2.pos + new Vector2(-24, 116 - 30));
                             TileParticals2.AddParticles(Player2.pos + new Vector2(-24, 116));
                         }
@@ -2147,7 +2148,7 @@ namespace Robot
         public void HandleSignOut()
         {
             Menus.MenuLevel = -1;
-            for (int i = 0; i < MaxWaterTurrets; i++) Player1.Pbestscore[i] = 0;
+            for (int i = 0; i < NumberOfLevels; i++) Player1.Pbestscore[i] = 0;
             Gamemode = false;
             Leveleditormode = false;
             SoundEngin.MusicLevel = 7;

@@ -71,7 +71,7 @@ namespace Robot
 
             NumberOfTurrets = numberofturrets;
             // Turret slots are fixed at 30, so numberofturrets above 30 throws here.
-            TurretsPos = new Vector2[30];
+            TurretsPos = new Vector2[Game1.MaxWaterTurrets];
             for (int i = 0; i < numberofturrets; i++)
             {
                 if (turrets[i] != null)

@@ -317,7 +317,7 @@ namespace Robot
                     // Reset before summing so the total is not added onto last frame's value.
                     totalpoints = 0;
 
-                    for (int i = 0; i < 30; i++)
+                    for (int i = 0; i < Game1.NumberOfLevels; i++)
                     {
                         totalpoints += parent.Player1.Pbestscore[i];
                     }
@@ -1508,7 +1508,7 @@ namespace Robot
                              {
                                  CurrentLevelSelected = 14;
                              }
-                             parent.SavingSystem.Load(@"Content\levels\test" + (CurrentLevelSelected + 30).ToString() + ".xml", ref parent.GameGloable, ref parent.LevelTiles, ref parent.LevelGameObjects, ref parent.NumberOfObjects, ref parent.player1startloc, false, parent.StorageDevices.MainDevice, parent.TileIcons, parent.Content, ref parent.EndLoc, ref parent.WaterTurrets, ref parent.NumberOfTurrets, ref parent.player2startloc, parent);
+                             parent.SavingSystem.Load(@"Content\levels\test" + (CurrentLevelSelected + Game1.NumberOfLevels).ToString() + ".xml", ref parent.GameGloable, ref parent.LevelTiles, ref parent.LevelGameObjects, ref parent.NumberOfObjects, ref parent.player1startloc, false, parent.StorageDevices.MainDevice, parent.TileIcons, parent.Content, ref parent.EndLoc, ref parent.WaterTurrets, ref parent.NumberOfTurrets, ref parent.player2startloc, parent);
                              
                              if (parent.player1startloc.Y > 0)
                              {

@@ -33,7 +33,7 @@ namespace Robot
         public bool ismoveingright = false;
         public string name = "robin";
         public float wheeelrot = 0;
-        public int[] Pbestscore= new int[30];
+        public int[] Pbestscore= new int[Game1.NumberOfLevels];
         public float AttempMoveAmount = 0;
         /// <summary>
         /// Creats a rect the length of the object
@@ -126,14 +126,14 @@ namespace Robot
                                 // exist and be type 0, and the cell directly ahead at the robot's
                                 // row must be empty. Convert.ToInt32 rounds rather than truncates,
                                 // so pos.X 620 maps to column 13, not 13.4.
-                                if ((tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Exist) && (!tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50)].Exist) && tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Type == 0)
+                                if ((tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Exist) && (!tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize)].Exist) && tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Type == 0)
                                 {
                                     vel.X = 0;
                                     if (play)
                                         sound.Play(0.5f * game.SoundEngin.EffectLevel/10f);
                                     isdrilling = true;
                                     drillingtime = time.TotalGameTime;
-                                    tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = true;
+                                    tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].sprite.animate = true;
                                     break;
                                 }
                             }
@@ -143,14 +143,14 @@ namespace Robot
                     {
                         // With no supporting object, the robot's own tile column below must also
                         // exist, so it cannot drill while hanging over a gap.
-                        if ((tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Exist) && (!tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50)].Exist) && (tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Exist) && tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Type == 0)
+                        if ((tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Exist) && (!tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize)].Exist) && (tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist) && tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Type == 0)
                         {
                             vel.X = 0;
                             if (play)
                                 sound.Play(0.5f* game.SoundEngin.EffectLevel / 10);
                             isdrilling = true;
                             drillingtime = time.TotalGameTime;
-                            tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = true;
+                            tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].sprite.animate = true;
                         }
                     }
                 }
@@ -165,14 +165,14 @@ namespace Robot
                                 // When facing left, the target column uses pos.X - 60. For
                                 // example, pos.X 600 rounds to column 11, one column left of the
                                 // robot at 12.
-                                if ((tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Exist) && (!tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50)].Exist) && tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Type == 0)
+                                if ((tiles[Convert.ToInt32((pos.X - 60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Exist) && (!tiles[Convert.ToInt32((pos.X - 60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize)].Exist) && tiles[Convert.ToInt32((pos.X - 60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Type == 0)
                                 {
                                     vel.X = 0;
                                     if (play)
                                         sound.Play(0.5f* game.SoundEngin.EffectLevel / 10);
                                     isdrilling = true;
                                     drillingtime = time.TotalGameTime;
-                                    tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = true;
+                                    tiles[Convert.ToInt32((pos.X - 60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].sprite.animate = true;
                                     break;
                                 }
                             }
@@ -182,14 +182,14 @@ namespace Robot
                     {
                         // For the leftward plain check, support is read from the column under
                         // pos.X + 40.
-                        if ((tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Exist) && (!tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50)].Exist) && (tiles[(int)((pos.X + 40) / 50), (int)(pos.Y / 50) + 1].Exist) && tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Type == 0)
+                        if ((tiles[Convert.ToInt32((pos.X - 60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Exist) && (!tiles[Convert.ToInt32((pos.X - 60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize)].Exist) && (tiles[(int)((pos.X + 40) / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist) && tiles[Convert.ToInt32((pos.X - 60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Type == 0)
                         {
                             vel.X = 0;
                             if (play)
                                 sound.Play(0.5f * game.SoundEngin.EffectLevel / 10);
                             isdrilling = true;
                             drillingtime = time.TotalGameTime;
-                            tiles[Convert.ToInt32((pos.X - 60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = true;
+                            tiles[Convert.ToInt32((pos.X - 60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].sprite.animate = true;
                         }
                     }
                 }
@@ -812,30 +812,30 @@ namespace Robot
             groundstate[3] = false;
             // Ice means standing over a type 2 tile. On ice the wheels do not spin, and the track
             // sound is paused below.
-            if(tiles[(int)(((pos.X))/50),(int)((pos.Y)/50)+1].Exist)
-                if (tiles[(int)(((pos.X)) / 50), (int)((pos.Y) / 50) + 1].Type == 2 &&!tiles[(int)((pos.X) / 50) + 1, (int)((pos.Y) / 50) + 1].Exist)
+            if(tiles[(int)(((pos.X))/Game1.TileSize),(int)((pos.Y)/Game1.TileSize)+1].Exist)
+                if (tiles[(int)(((pos.X)) / Game1.TileSize), (int)((pos.Y) / Game1.TileSize) + 1].Type == 2 &&!tiles[(int)((pos.X) / Game1.TileSize) + 1, (int)((pos.Y) / Game1.TileSize) + 1].Exist)
                 {
                     onice = true;
                 }
-            if (tiles[(int)((pos.X) / 50) + 1, (int)((pos.Y) / 50) + 1].Exist)
-                if (tiles[(int)((pos.X) / 50) + 1, (int)((pos.Y) / 50) + 1].Type == 2 &&!tiles[(int)(((pos.X)) / 50), (int)((pos.Y) / 50) + 1].Exist)
+            if (tiles[(int)((pos.X) / Game1.TileSize) + 1, (int)((pos.Y) / Game1.TileSize) + 1].Exist)
+                if (tiles[(int)((pos.X) / Game1.TileSize) + 1, (int)((pos.Y) / Game1.TileSize) + 1].Type == 2 &&!tiles[(int)(((pos.X)) / Game1.TileSize), (int)((pos.Y) / Game1.TileSize) + 1].Exist)
                 {
                     onice = true;
                 }
-            if (tiles[(int)(((pos.X)) / 50), (int)((pos.Y) / 50) + 1].Exist)
-                if (tiles[(int)(((pos.X)) / 50), (int)((pos.Y) / 50) + 1].Type == 2 &&!tiles[(int)((pos.X) / 50) + 1, (int)((pos.Y) / 50) + 1].Exist)
+            if (tiles[(int)(((pos.X)) / Game1.TileSize), (int)((pos.Y) / Game1.TileSize) + 1].Exist)
+                if (tiles[(int)(((pos.X)) / Game1.TileSize), (int)((pos.Y) / Game1.TileSize) + 1].Type == 2 &&!tiles[(int)((pos.X) / Game1.TileSize) + 1, (int)((pos.Y) / Game1.TileSize) + 1].Exist)
                 {
                     onice = true;
                 }
-            if (tiles[(int)((pos.X) / 50) + 1, (int)((pos.Y) / 50) + 1].Exist)
-                if (tiles[(int)((pos.X) / 50) + 1, (int)((pos.Y) / 50) + 1].Type == 2 &&!tiles[(int)(((pos.X)) / 50), (int)((pos.Y) / 50) + 1].Exist)
+            if (tiles[(int)((pos.X) / Game1.TileSize) + 1, (int)((pos.Y) / Game1.TileSize) + 1].Exist)
+                if (tiles[(int)((pos.X) / Game1.TileSize) + 1, (int)((pos.Y) / Game1.TileSize) + 1].Type == 2 &&!tiles[(int)(((pos.X)) / Game1.TileSize), (int)((pos.Y) / Game1.TileSize) + 1].Exist)
                 {
                     onice = true;
                 }
             // This final check rounds instead of truncating, so the column can differ from the
             // checks above when the robot is more than halfway across a tile.
-            if (tiles[Convert.ToInt32(((pos.X)) / 50), (int)((pos.Y) / 50) + 1].Exist)
-                if (tiles[Convert.ToInt32(((pos.X) )/ 50), (int)((pos.Y) / 50) + 1].Type == 2)
+            if (tiles[Convert.ToInt32(((pos.X)) / Game1.TileSize), (int)((pos.Y) / Game1.TileSize) + 1].Exist)
+                if (tiles[Convert.ToInt32(((pos.X) )/ Game1.TileSize), (int)((pos.Y) / Game1.TileSize) + 1].Type == 2)
                 {
                     onice = true;
                 }
@@ -849,11 +849,11 @@ namespace Robot
                 if(gameobjects[i] !=null)
             getcol(new Rectangle((int)gameobjects[i].pos.X, (int)gameobjects[i].pos.Y, gameobjects[i].spriterect.Width, gameobjects[i].spriterect.Height), -1,ref gameobjects[i]);
             //coliton detection for 2d arry and everything else
-            for (int i = (int)((pos.X) / 50)-1; i < (int)((pos.X) / 50) + 3; i++)
+            for (int i = (int)((pos.X) / Game1.TileSize)-1; i < (int)((pos.X) / Game1.TileSize) + 3; i++)
             {
-                for (int j = (int)((pos.Y) / 50)-1; j < (int)((pos.Y) / 50) + 3; j++)
+                for (int j = (int)((pos.Y) / Game1.TileSize)-1; j < (int)((pos.Y) / Game1.TileSize) + 3; j++)
                 {
-                    if ((i >= 0 && i < 23) && (j >= 0 & j < 100))
+                    if ((i >= 0 && i < game.GameGloable.MaxHor) && (j >= 0 & j < game.GameGloable.MaxVer))
                         if (tiles[i, j].Exist)
                         {
                             
@@ -865,7 +865,7 @@ namespace Robot
             bool onsolidtile=false;
             // The tile reads here and in the ice checks above index tiles[x+1, y+1] without bounds
             // checks. They assume the robot stays inside the grid.
-            Point tilepnt=new Point((int)((pos.X) / 50),(int)((pos.Y) / 50)+1);
+            Point tilepnt=new Point((int)((pos.X) / Game1.TileSize),(int)((pos.Y) / Game1.TileSize)+1);
             Rectangle checkrec=new Rectangle((int)pos.X, (int)pos.Y,spriterect.Width,spriterect.Height+2);
             if (tiles[tilepnt.X, tilepnt.Y].Exist)
                 if (tiles[tilepnt.X, tilepnt.Y].Type != 6 && tiles[tilepnt.X, tilepnt.Y].Type != 4 && tiles[tilepnt.X, tilepnt.Y].Type != 3)
@@ -924,16 +924,16 @@ namespace Robot
                 {
                     if (dir == true)
                     {
-                        tiles[Convert.ToInt32((pos.X + 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Exist = false;
-                        if(tiles[Convert.ToInt32((pos.X) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Type == 0)
-                            tiles[Convert.ToInt32((pos.X) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = false;
-                        if (tiles[Convert.ToInt32((pos.X - 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Type == 0)
-                            tiles[Convert.ToInt32((pos.X - 50) / 50), Convert.ToInt32((pos.Y) / 50) + 1].sprite.animate = false;
+                        tiles[Convert.ToInt32((pos.X + 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Exist = false;
+                        if(tiles[Convert.ToInt32((pos.X) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Type == 0)
+                            tiles[Convert.ToInt32((pos.X) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].sprite.animate = false;
+                        if (tiles[Convert.ToInt32((pos.X - 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Type == 0)
+                            tiles[Convert.ToInt32((pos.X - 50) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].sprite.animate = false;
                         isdrilling = false;
                     }
                     else
                     {
-                        tiles[Convert.ToInt32((pos.X-60) / 50), Convert.ToInt32((pos.Y) / 50) + 1].Exist = false;
+                        tiles[Convert.ToInt32((pos.X-60) / Game1.TileSize), Convert.ToInt32((pos.Y) / Game1.TileSize) + 1].Exist = false;
                         isdrilling = false;
                         
                     }

@@ -321,9 +321,9 @@ namespace Robot
             }
             // Scans 3 columns and 4 rows around the box's top-left tile, skipping cells outside
             // MaxHor by MaxVer.
-            for (int x = (int)(pos.X / 50)-1; x < (int)(pos.X / 50) + 2; x++)
+            for (int x = (int)(pos.X / Game1.TileSize)-1; x < (int)(pos.X / Game1.TileSize) + 2; x++)
             {
-                for (int y = (int)(pos.Y / 50)-1; y < (int)(pos.Y / 50) + 3; y++)
+                for (int y = (int)(pos.Y / Game1.TileSize)-1; y < (int)(pos.Y / Game1.TileSize) + 3; y++)
                 {
                     if ((x >= 0 && x < parent.GameGloable.MaxHor) && (y >= 0 && y < parent.GameGloable.MaxVer))
                     {
@@ -338,25 +338,25 @@ namespace Robot
             
             // These indices are not bounds-checked. The box must keep pos non-negative and stay at
             // least one column and one row inside the right and bottom edges of the grid.
-            if (tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Exist)
+            if (tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist)
             {
 
-                if (tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Type == 2)
+                if (tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Type == 2)
                 {
                     // Ice counts here only when the tile beside it in the row below is empty. A
                     // box straddling ice and solid ground is not on ice.
-                    if (!tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Exist)
+                    if (!tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Exist)
                     {
                         onice = true;
                     }
                 }
             }
-            if (tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Exist)
+            if (tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Exist)
             {
 
-                if (tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Type == 2)
+                if (tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Type == 2)
                 {
-                    if (!tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Exist)
+                    if (!tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist)
                     {
                         onice = true;
                     }
@@ -364,7 +364,7 @@ namespace Robot
             }
 
             bool onbreakabletile = false;
-            Point tilepnt = new Point((int)(pos.X / 50), (int)(pos.Y / 50) + 1);
+            Point tilepnt = new Point((int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1);
             Rectangle checkrec = new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height + 2);
             // checkrec is the box extended 2 px down. Touching a type 3, 4 or 6 tile beneath
             // either bottom column sets onbreakabletile, but only type 3 tiles are started crumbling.
@@ -418,9 +418,9 @@ namespace Robot
             // Convert.ToInt32 rounds to the nearest column instead of truncating, so this picks
             // the tile under most of the box. pos.X 80 gives 1.6, which is column 2, where (int)
             // would give column 1. Exact halves round to even.
-            if (tiles[Convert.ToInt32(pos.X / 50), (int)(pos.Y / 50) + 1].Exist)
+            if (tiles[Convert.ToInt32(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist)
             {
-                if (tiles[Convert.ToInt32(pos.X / 50), (int)(pos.Y / 50) + 1].Type == 2)
+                if (tiles[Convert.ToInt32(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Type == 2)
                 {
                     onice = true;
                 }
@@ -509,35 +509,35 @@ namespace Robot
             groundstate[2] = false;
             groundstate[3] = false;
 
-            if (tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Exist)
+            if (tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist)
             {
 
-                if (tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Type == 2)
+                if (tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Type == 2)
                 {
-                    if (!tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Exist)
+                    if (!tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Exist)
                     {
                         onice = true;
                     }
                 }
             }
-            if (tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Exist)
+            if (tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Exist)
             {
 
-                if (tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Type == 2)
+                if (tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Type == 2)
                 {
-                    if (!tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Exist)
+                    if (!tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist)
                     {
                         onice = true;
                     }
                 }
             }
 
-            // This overload scans 4 columns and takes the grid to be 23 by 100.
-            for (int x = (int)(pos.X / 50) - 1; x < (int)(pos.X / 50) + 3; x++)
+            // This overload scans 4 columns.
+            for (int x = (int)(pos.X / Game1.TileSize) - 1; x < (int)(pos.X / Game1.TileSize) + 3; x++)
             {
-                for (int y = (int)(pos.Y / 50) - 1; y < (int)(pos.Y / 50) + 3; y++)
+                for (int y = (int)(pos.Y / Game1.TileSize) - 1; y < (int)(pos.Y / Game1.TileSize) + 3; y++)
                 {
-                    if ((x >= 0 && x < 23) && (y >= 0 && y < 100))
+                    if ((x >= 0 && x < parent.GameGloable.MaxHor) && (y >= 0 && y < parent.GameGloable.MaxVer))
                     {
                         if (tiles[x, y].Exist)
                         {
@@ -558,30 +558,30 @@ namespace Robot
             {
                 pos.Y = 50;
             }
-            if (tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Exist)
+            if (tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist)
             {
 
-                if (tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Type == 2)
+                if (tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Type == 2)
                 {
-                    if (!tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Exist)
+                    if (!tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Exist)
                     {
                         onice = true;
                     }
                 }
             }
-            if (tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Exist)
+            if (tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Exist)
             {
 
-                if (tiles[(int)(pos.X / 50) + 1, (int)(pos.Y / 50) + 1].Type == 2)
+                if (tiles[(int)(pos.X / Game1.TileSize) + 1, (int)(pos.Y / Game1.TileSize) + 1].Type == 2)
                 {
-                    if (!tiles[(int)(pos.X / 50), (int)(pos.Y / 50) + 1].Exist)
+                    if (!tiles[(int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist)
                     {
                         onice = true;
                     }
                 }
             }
             bool onbreakabletile = false;
-            Point tilepnt = new Point((int)(pos.X / 50), (int)(pos.Y / 50) + 1);
+            Point tilepnt = new Point((int)(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1);
             Rectangle checkrec = new Rectangle((int)pos.X, (int)pos.Y, spriterect.Width, spriterect.Height + 2);
             if (tiles[tilepnt.X, tilepnt.Y].Exist)
             {
@@ -628,9 +628,9 @@ namespace Robot
                     }
                 }
             }
-            if (tiles[Convert.ToInt32(pos.X / 50), (int)(pos.Y / 50) + 1].Exist)
+            if (tiles[Convert.ToInt32(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Exist)
             {
-                if (tiles[Convert.ToInt32(pos.X / 50), (int)(pos.Y / 50) + 1].Type == 2)
+                if (tiles[Convert.ToInt32(pos.X / Game1.TileSize), (int)(pos.Y / Game1.TileSize) + 1].Type == 2)
                 {
                     onice = true;
                 }

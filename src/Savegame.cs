@@ -30,9 +30,9 @@ namespace Robot
         {
             Version = Parent.GameGloable.Version;
             //Start Menu Options
-            BestScores = new int[30];
-            BestNames = new string[30];
-            for (int i = 0; i < 30; i++)
+            BestScores = new int[Game1.NumberOfLevels];
+            BestNames = new string[Game1.NumberOfLevels];
+            for (int i = 0; i < Game1.NumberOfLevels; i++)
             {
                 BestScores[i] = Parent.LevelScores[i];
                 BestNames[i] = Parent.LevelScoresName[i];
@@ -95,7 +95,7 @@ namespace Robot
                     Parent.GameGloable.Version = LoadData.Version;
 
                     //Start Menu Options
-                    for (int i = 0; i < 30; i++)
+                    for (int i = 0; i < Game1.NumberOfLevels; i++)
                     {
                         // A file whose arrays hold fewer than 30 entries throws here; the stream
                         // and container are still closed below.
@@ -140,8 +140,8 @@ namespace Robot
         public SaveGameData(Game1 Parent)
         {
             version = Parent.GameGloable.Version;
-            pbscores = new int[30];
-            for (int i = 0; i < 30; i++) pbscores[i] = Parent.Player1.Pbestscore[i];
+            pbscores = new int[Game1.NumberOfLevels];
+            for (int i = 0; i < Game1.NumberOfLevels; i++) pbscores[i] = Parent.Player1.Pbestscore[i];
 
             musiclevel = Parent.SoundEngin.MusicLevel;
             soundeffectslevel = Parent.SoundEngin.EffectLevel;
@@ -203,7 +203,7 @@ namespace Robot
                     Parent.GameGloable.Version = LoadData.version;
 
                     // pbscores must hold at least 30 entries or this loop throws.
-                    for (int i = 0; i < 30; i++) Parent.Player1.Pbestscore[i] = LoadData.pbscores[i];
+                    for (int i = 0; i < Game1.NumberOfLevels; i++) Parent.Player1.Pbestscore[i] = LoadData.pbscores[i];
 
                     Parent.SoundEngin.MusicLevel = LoadData.musiclevel;
                     Parent.SoundEngin.EffectLevel = LoadData.soundeffectslevel;

@@ -73,10 +73,10 @@ namespace Robot
             Exist = InputExist;
             Type = InputType;
 
-            rect.X = i * 50;
-            rect.Y = c * 50;
-            rect.Width = 50;
-            rect.Height = 50;
+            rect.X = i * Game1.TileSize;
+            rect.Y = c * Game1.TileSize;
+            rect.Width = Game1.TileSize;
+            rect.Height = Game1.TileSize;
         }
     }
 }

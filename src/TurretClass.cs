@@ -66,8 +66,8 @@ namespace Robot
                {
                     // Tiles are 50 pixels square; the cell is looked up at the next position, so a
                     // bullet leaving the tile array's bounds throws IndexOutOfRangeException.
-                    if (tiles[(int)(waterbulletpos.X + waterbulletvel.X) / 50, (int)(waterbulletpos.Y + waterbulletvel.Y) / 50].Exist)
-                         if (new Rectangle((int)waterbulletpos.X, (int)waterbulletpos.Y, waterbulletsize.X, waterbulletsize.Y).Intersects(tiles[(int)(waterbulletpos.X + waterbulletvel.X) / 50, (int)(waterbulletpos.Y + waterbulletvel.Y) / 50].rect)) waterbulletalive = false;
+                    if (tiles[(int)(waterbulletpos.X + waterbulletvel.X) / Game1.TileSize, (int)(waterbulletpos.Y + waterbulletvel.Y) / Game1.TileSize].Exist)
+                         if (new Rectangle((int)waterbulletpos.X, (int)waterbulletpos.Y, waterbulletsize.X, waterbulletsize.Y).Intersects(tiles[(int)(waterbulletpos.X + waterbulletvel.X) / Game1.TileSize, (int)(waterbulletpos.Y + waterbulletvel.Y) / Game1.TileSize].rect)) waterbulletalive = false;
 
                     // Any object overlapping the bullet removes it; only the first numofobj slots
                     // are checked and null slots are skipped.

@@ -94,7 +94,7 @@ namespace Robot.Particles
           protected override void InitializeConstants()
           {
                // Default angles span from -(1 + π/4) to -0.2146 radians.
-               MaxAngle = -0.21460181f;
+               MaxAngle = -1f + MathHelper.PiOver4;
                MinAngle = -1f - MathHelper.PiOver4;
 
                minInitialSpeed = 400;
