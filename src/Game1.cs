@@ -1309,8 +1309,8 @@ namespace Robot
         public void UpdateLevelCompleate(ref GameTime gameTime)
         {
             SoundEngin.dumpvolume();
-            // totalpoints is the sum of the personal scores for all levels and gates how far the player can
-            // advance.
+            // totalpoints is the sum of the personal scores for all levels and gates how far the
+            // player can advance.
             totalpoints = 0;
             for (int i = 0; i < NumberOfLevels; i++) totalpoints += Player1.Pbestscore[i];
             Player1.StopSound();
@@ -1360,8 +1360,7 @@ namespace Robot
                                 else
                                 {
                                     // Solo and co-op levels are files test0 to test29; versus
-                                    // levels start at index 30, NumberOfLevels used as
-                                    // an offset.
+                                    // levels follow them, offset by NumberOfLevels.
                                     SavingSystem.Load("Content\\levels\\test" + Menus.CurrentLevelSelected.ToString() + ".xml", ref GameGloable, ref LevelTiles, ref LevelGameObjects, ref NumberOfObjects, ref player1startloc, false, StorageDevices.MainDevice, TileIcons, Content, ref EndLoc, ref WaterTurrets, ref NumberOfTurrets, ref player2startloc, this);
                                     if (player1startloc.Y > 0) player1hasstartloc = true;
                                     if (player2startloc.Y > 0) player2hasstartloc = true;

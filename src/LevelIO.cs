@@ -178,7 +178,7 @@ namespace Robot
                     // Closed in finally so a malformed file that makes Deserialize throw does not
                     // leave the file or the container open.
                     fs.Close();
-                    if (device != null && loadfromstoragedevice)
+                    if (container != null)
                         container.Dispose();
                 }
 
